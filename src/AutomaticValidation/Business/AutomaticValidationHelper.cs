@@ -1,0 +1,169 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using ViewModels.ViewModel;
+using Providers.Files;
+using ScageBusinessLibrary;
+using CommonServiceLocator;
+using ViewModels.Messages;
+using SolnerexLibrary.Logging;
+using System.IO;
+using ScageBusinessLibrary.Cases;
+using ViewModels.ViewModel.Shared;
+using Automatic_Validation.Business;
+using AutomaticValidation.Entites;
+
+namespace AutomaticValidation.Business
+{
+    static class AutomaticValidationHelper
+    {
+        private static IScageFile _currentProjectReference;
+        private static MainViewModel _mainViewModel;
+        private static ReportValidation _report;
+        private static ProjectValidation _currentProjectValidation;
+        private static ILoggerService _logger;
+
+
+        public static void StartValidation(string folderName, Scage.MainWindow mainWindow)
+        {
+            _logger = ServiceLocator.Current.GetInstance<ILoggerService>();
+            _logger.Debug("Start Validation " + folderName);
+
+            if (Directory.Exists(folderName))
+            {
+                AssemblyName assemblyName = Assembly.GetExecutingAssembly().GetName();
+
+                _report = new ReportValidation
+                {
+                    PathToValidate = folderName,
+                    SoftwareName = "Scage v" + assemblyName.Version.ToString().Substring(0, 1),
+                    Version = assemblyName.Version.ToString(),
+                    KernelHash = HashKernel()
+                };
+
+                _mainViewModel = mainWindow.DataContext as MainViewModel;
+                // Searches subfolders too, so projects in nested folders are validated and listed
+                // in the same report.
+                ValidateProjects(Directory.GetFiles(folderName, "*.scg", System.IO.SearchOption.AllDirectories));
+
+                _report.EndDate = DateTime.Now;
+                GenerateXmlReportFromReport(_report);
+               
+            }
+        }
+
+        /// <summary>
+        /// Returns the SHA-256 of the first file in this assembly's folder that matches the
+        /// calculation process name, as lowercase hex, or an empty string when none is found.
+        /// </summary>
+        private static string HashKernel()
+        {
+            string kernelAssemblyHash = string.Empty;
+
+            FileInfo fileInfoAutomaticValidation = new FileInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
+            FileInfo[] projectProcesses = fileInfoAutomaticValidation.Directory.GetFiles(Providers.Calculation.ScageCalculationProvider.ProcessName);
+            if (projectProcesses.Length > 0)
+            {
+                FileInfo kernelAssembly = projectProcesses[0];
+
+                var hashAlgo = SHA256.Create();
+                // Each byte becomes two hex digits, so a found file always yields a 64-character
+                // string.
+                var hash = hashAlgo.ComputeHash(kernelAssembly.OpenRead());
+
+                StringBuilder sb = new StringBuilder();
+                foreach (var b in hash)
+                    sb.Append(b.ToString("x2"));
+
+                return sb.ToString();
+            }
+
+            return kernelAssemblyHash;
+        }
+
+        private static void ValidateProjects(string[] projectsFilePath)
+        {
+            foreach (var projectFileName in projectsFilePath)
+            {                
+                // The project is opened from a temp copy, while the reference cases are read from
+                // the original file, so recalculating cannot change the stored results being
+                // compared against.
+                var copyFileName = CopyProjectFile(projectFileName);
+                LoadProjectReference(projectFileName);
+
+                _currentProjectValidation = new ProjectValidation { Path = projectFileName };
+                _logger.Info("Start project Validation : " + projectFileName);
+
+                // Added before the project is opened and calculated, so the project is listed in
+                // the report even if a later step throws.
+                _report.Projects.Add(_currentProjectValidation);
+
+                _mainViewModel.OpenFileCommand.Execute(copyFileName.FullName);
+
+                var launchType = CalculationType.Case;
+                // Projects with phases are recalculated per phase; all others per case.
+                if (_mainViewModel.ProjectViewModel.CaseManagerViewModel.CurrentCase.ScageProject.HasPhases)
+                {
+                    launchType = CalculationType.Phase;
+                }
+                
+                ServiceLocator.Current.GetInstance<CommunityToolkit.Mvvm.Messaging.IMessenger>().Send(new LaunchCalculationMessage(launchType));
+                CheckCases();
+            }
+        }
+
+        private static void CheckCases()
+        {
+            // Every reference case is compared against the current case of the open project, not
+            // against a matching recalculated case.
+            foreach (IScageCase scageCase in _currentProjectReference.ProjectCaseManager.Cases)
+            {
+                foreach (IContainsResultViewModel resultViewModel in _mainViewModel.ViewModels.Where(viewModel => viewModel is IContainsResultViewModel).Cast<IContainsResultViewModel>().ToList())
+                {
+                    resultViewModel.ReloadResults()
+                        .ContinueWith(async t => await t);
+                }
+                
+                _logger.Info("Case Validation : " + scageCase.Name);                
+                ValidationFactory.CreateCase<IScageProject>(_currentProjectValidation, scageCase.Name, scageCase.ScageProject, _mainViewModel.ProjectViewModel.CaseManagerViewModel.CurrentCase.Case.ScageProject);
+            }
+        }
+
+        private static void LoadProjectReference(string projectFileName)
+        {
+            _currentProjectReference = ServiceLocator.Current.GetInstance<IScageFile>();
+            // Cases are cleared before loading, because the instance from the locator may still
+            // hold cases from the previous project.
+            _currentProjectReference.ProjectCaseManager.Cases.Clear();
+            _currentProjectReference.GetSerializerProxy().DeserializeFromFile(projectFileName);
+            _currentProjectReference.ProjectInfos.ProjectFilePath = projectFileName;
+        }
+
+        private static void GenerateXmlReportFromReport(ReportValidation reportValidation)
+        {
+            // CreateDirectory does nothing if the folder already exists, so earlier reports are
+            // kept.
+            DirectoryInfo reportFolder = Directory.CreateDirectory(reportValidation.PathToValidate + @"\reports");
+            if (reportFolder.Exists)
+            {
+                string invalidFileName = reportFolder.FullName + @"\report_" + reportValidation.StartDate.ToString("yyyyMMddHHmmss") + ".xml";
+                // The empty text file and the XML report share the same start-time stamp, so a
+                // second run within the same second overwrites both.
+                File.CreateText(reportFolder.FullName + @"\report_" + reportValidation.StartDate.ToString("yyyyMMddHHmmss") + ".txt").Close();
+                reportValidation.GetSerializerProxy().Serialize(invalidFileName);
+            }                        
+        }
+
+        private static FileInfo CopyProjectFile(string fileProjectName)
+        {   
+            FileInfo fileInfo = new FileInfo(fileProjectName);
+            // The same file name in different subfolders maps to the same temp copy, which is
+            // overwritten for each project.
+            var copyFileName = Path.GetTempPath() + @"\Copy_" + fileInfo.Name;
+            File.Copy(fileProjectName, copyFileName, true);
+            return new FileInfo(copyFileName);
+        }       
+    }
+}

@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+
+namespace Scage.Controls.Shared;
+
+public partial class SteelSectionsEnvelopesLines : UserControl
+{
+    /// <summary>
+    /// Builds the view from its XAML markup; no other setup here.
+    /// </summary>
+    public SteelSectionsEnvelopesLines()
+    {
+        InitializeComponent();
+    }
+}

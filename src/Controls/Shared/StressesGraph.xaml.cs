@@ -1,0 +1,19 @@
+using System.Windows.Controls;
+using UnitsNet;
+
+using UnitsNet.NumberExtensions.NumberToArea;
+
+namespace Scage.Controls.Shared
+{
+    /// <summary>
+    /// Interaction logic for StressesGraph.xaml
+    /// </summary>
+    public partial class StressesGraph : UserControl
+    {
+        public StressesGraph()
+        {
+            // Loads the XAML markup; named elements stay null until this runs.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Windows.Controls;
+
+namespace Scage.Printing.Sections.Calculator.Circular
+{
+    /// <summary>
+    /// Interaction logic for CircularDimensionSection.xaml
+    /// </summary>
+    public partial class CircularDimensionSection : UserControl
+    {
+        /// <summary>
+        /// Once InitializeComponent returns, FlowDoc holds one empty DocSection and this class adds
+        /// nothing to it.
+        /// </summary>
+        public CircularDimensionSection()
+        {
+            InitializeComponent();
+        }
+    }
+}

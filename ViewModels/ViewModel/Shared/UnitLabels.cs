@@ -10,4 +10,8 @@ public static class UnitLabels
     public static string Centimeter(EnumUnitSystem unitSystem) => unitSystem == EnumUnitSystem.Metric ? "cm" : "in";
 
     public static string Mass(EnumUnitSystem unitSystem) => unitSystem == EnumUnitSystem.Metric ? "kg" : "lb";
+
+    public static string Force(EnumUnitSystem unitSystem) => unitSystem == EnumUnitSystem.Metric ? "N" : "lbf";
+
+    public static string Torque(EnumUnitSystem unitSystem) => unitSystem == EnumUnitSystem.Metric ? "N.mm" : "lbf.in";
 }

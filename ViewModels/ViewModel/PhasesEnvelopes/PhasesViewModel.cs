@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Input;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
+using ScageBusinessLibrary.Phasage;
+using SolnerexLibrary.ViewModels;
+using ViewModels.Messages;
+
+namespace ViewModels.ViewModel.PhasesEnvelopes;
+
+/// <summary>The phase sources of the case and the phases read from them.</summary>
+public class PhasesViewModel : ObservableObject, IViewModelBased
+{
+    private readonly IMessenger _messenger;
+    private ProjectPhasage? _phasage;
+
+    public PhasesViewModel(IMessenger messenger)
+    {
+        _messenger = messenger;
+        ReloadPhasesListCommand = new RelayCommand(ReloadPhasesList);
+    }
+
+    public PhaseSourceViewModel? FirstPhaseSource { get; private set; }
+
+    public IReadOnlyList<Phase> Phases => _phasage?.Phases ?? new PhaseCollection();
+
+    public ICommand ReloadPhasesListCommand { get; }
+
+    public void Update(ProjectPhasage? phasage)
+    {
+        _phasage = phasage;
+        var source = phasage?.PhaseSources.FirstOrDefault();
+        if (source != FirstPhaseSource?.PhaseSource)
+            FirstPhaseSource = source == null ? null : new PhaseSourceViewModel(source, _messenger);
+        Refresh();
+    }
+
+    public void Refresh() => OnPropertyChanged(string.Empty);
+
+    /// <summary>
+    /// Replaces the phases with those read from each source's effort file, all in one new
+    /// envelope, which becomes the selected one.
+    /// </summary>
+    private void ReloadPhasesList()
+    {
+        if (_phasage == null)
+            return;
+        var envelope = new Envelope { Name = "Envelope 1" };
+        var phases = _phasage.PhaseSources
+            .Where(s => s.SelectedSource == EnumPhaseSourceType.Internal_effort_file && !string.IsNullOrEmpty(s.InternalEffortFile))
+            .SelectMany(s => EffortFileReader.Read(s.InternalEffortFile!, s))
+            .ToList();
+        foreach (var phase in phases)
+            phase.RefEnvelope = envelope;
+        _phasage.Phases.Clear();
+        _phasage.Phases.AddRange(phases);
+        _phasage.Envelopes = [envelope];
+        _phasage.SelectedEnvelope = envelope;
+        _messenger.Send(new RefreshMessage());
+    }
+}

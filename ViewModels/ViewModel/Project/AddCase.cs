@@ -1,0 +1,6 @@
+namespace ViewModels.ViewModel.Project;
+
+/// <summary>The "add a case" item shown after the cases in the case list.</summary>
+public class AddCase
+{
+}

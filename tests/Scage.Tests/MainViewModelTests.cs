@@ -1,0 +1,187 @@
+using System;
+using System.IO;
+using System.Linq;
+using CommunityToolkit.Mvvm.Messaging;
+using Providers.Calculation;
+using Providers.Files;
+using ScageBusinessLibrary;
+using ScageBusinessLibrary.Cages;
+using ScageBusinessLibrary.Cases;
+using ScageBusinessLibrary.Phasage;
+using ScageBusinessLibrary.PreliminaryDesign;
+using ScageBusinessLibrary.Shared;
+using SolnerexLibrary.GraphWithTable.ViewModel;
+using SolnerexLibrary.Logging;
+using ViewModels.Messages;
+using ViewModels.ViewModel;
+using ViewModels.ViewModel.Calculator;
+using ViewModels.ViewModel.CircularPreliminaryDesign;
+using ViewModels.ViewModel.CircularPreliminaryDesignInteractionDiagramGenerator;
+using ViewModels.ViewModel.CircularSteelSections;
+using ViewModels.ViewModel.Materials;
+using ViewModels.ViewModel.PhasesEnvelopes;
+using ViewModels.ViewModel.Project;
+using Xunit;
+
+namespace Scage.Tests;
+
+public class MainViewModelTests
+{
+    private readonly IMessenger _messenger = new WeakReferenceMessenger();
+    private readonly MainViewModel _main;
+
+    public MainViewModelTests()
+    {
+        var licence = new EvaluationLicence();
+        var provider = new ScageCalculationProvider();
+        _main = new MainViewModel(_messenger, provider, new FileLoggerService(Path.Combine(Path.GetTempPath(), "Scage.Tests.log")),
+            new ProjectViewModel(_messenger), new MaterialsViewModel(_messenger, licence), new PhasesEnvelopesViewModel(_messenger, licence),
+            new PhasesEnvelopesSteelDesignViewModel(_messenger, provider), new CircularSteelSectionsTabViewModel(_messenger, licence),
+            new PilePreliminaryDesignTabViewModel(_messenger, licence), new InteractionDiagramGeneratorPreliminaryDesignTabViewModel(_messenger, licence),
+            new ConcreteCalculatorViewModel(_messenger, licence, provider));
+    }
+
+    private IScageProject CurrentProject => _main.ProjectViewModel.CaseManagerViewModel.CurrentCase!.ScageProject;
+
+    [Fact]
+    public void EffortFileImportCalculatesEveryPhaseOfTheNewProject()
+    {
+        ImportEfforts();
+        _main.PhasesEnvelopesSteelDesignViewModel.EnvelopesViewModel.AlCalculationCommand.Execute(null);
+
+        var phasage = CurrentProject.Phasage;
+        Assert.Equal(new[] { "Excavation", "Service", "Accident" }, phasage.Phases.Select(p => p.Name));
+        var envelope = Assert.Single(phasage.Envelopes);
+        Assert.Same(envelope, phasage.SelectedEnvelope);
+        Assert.All(phasage.Phases, p => Assert.Same(envelope, p.RefEnvelope));
+        Assert.Equal(phasage.Phases, envelope.Module2Results.Select(r => r.Phase));
+        Assert.All(envelope.Module2Results, r => Assert.NotEmpty(r.Levels));
+        Assert.NotNull(CurrentProject.Cage.CageResults);
+    }
+
+    [Fact]
+    public void OpeningASavedProjectFillsTheChildViewModels()
+    {
+        var path = SaveImportedProject();
+
+        _main.OpenFileCommand.Execute(path);
+
+        Assert.Equal(path, _main.CurrentFile!.ProjectInfos.ProjectFilePath);
+        var caseManager = _main.ProjectViewModel.CaseManagerViewModel;
+        Assert.Same(_main.CurrentFile.ProjectCaseManager.CurrentCase, caseManager.CurrentCase!.Case);
+        Assert.IsType<AddCase>(caseManager.Cases.Last());
+        Assert.Equal(2, caseManager.Cases.Count);
+        var source = _main.PhasesEnvelopesViewModel.PhasesViewModel.FirstPhaseSource!;
+        Assert.Same(CurrentProject.Phasage.PhaseSources[0], source.PhaseSource);
+        Assert.Equal(EnumPhaseSourceType.Internal_effort_file, source.SelectedSource);
+        Assert.True(_main.PhasesEnvelopesViewModel.ShowBendingMomentsX);
+        Assert.Equal(2, _main.PhasesEnvelopesViewModel.BendingMomentsX.OxyModel!.Series.Count);
+        Assert.Equal(20, _main.MaterialsViewModel.Fcd, 9);
+    }
+
+    [Fact]
+    public void LaunchCalculationMessageLoadsTheResultsBeforeSendReturns()
+    {
+        _main.OpenFileCommand.Execute(SaveImportedProject());
+
+        _messenger.Send(new LaunchCalculationMessage(CalculationType.Phase));
+
+        Assert.NotNull(CurrentProject.Cage.CageResults);
+        Assert.Equal(3, CurrentProject.Phasage.SelectedEnvelope!.Module2Results.Count);
+    }
+
+    [Fact]
+    public void CaseCalculationMessageLoadsThePreliminaryDesignBeforeSendReturns()
+    {
+        var design = new CircularPreliminaryDesign
+        {
+            SearchParameters = { Diameters = { 0.8 }, BarDiameters = { 25 } },
+            Piles = { new PileTorsors { PileName = "P1", Torsors = { new Torsor { Situation = "Fundamental", LimitState = EnumSlsUls.Uls, N = 1000, M = 200 } } } }
+        };
+        var scageCase = new ScageCase { ScageProject = new ScageProject { CaseType = EnumCaseType.CircularPreliminaryDesign, CircularPreliminaryDesign = design } };
+        _main.OpenFileCommand.Execute(Save(new ScageFile { ProjectCaseManager = { Cases = { scageCase }, CurrentCase = scageCase } }));
+
+        _messenger.Send(new LaunchCalculationMessage(CalculationType.Case));
+
+        Assert.Equal("P1", CurrentProject.CircularPreliminaryDesign.PilePreliminaryDesignResults!.Lines.Single().PileName);
+    }
+
+    [Fact]
+    public void PhaseGraphsShowThePhasesOfTheLimitStateShown()
+    {
+        ImportEfforts();
+        _main.PhasesEnvelopesViewModel.PhasesViewModel.ReloadPhasesListCommand.Execute(null);
+        var vm = _main.PhasesEnvelopesViewModel;
+        Assert.Equal(3, CurrentProject.Phasage.Phases.Count);
+
+        vm.ChangeSlsUlsToUlsCommand.Execute(null);
+        var uls = Curves(vm.BendingMomentsX);
+        Assert.Equal(new[] { "Excavation", "Accident" }, uls.Select(c => c.Title));
+        Assert.Equal(new[] { (0.0, 0.0), (250.0, -6.0) }, uls[0].Points.Select(p => (p.X, p.Y)));
+        Assert.True(vm.ShowShearForcesX);
+        Assert.False(vm.ShowBendingMomentsY);
+
+        vm.ChangeSlsUlsToSlsCommand.Execute(null);
+        Assert.Equal(new[] { "Service", "Accident" }, Curves(vm.BendingMomentsX).Select(c => c.Title));
+        Assert.False(vm.ShowShearForcesX);
+        Assert.True(vm.ShowAxialForces);
+    }
+
+    [Fact]
+    public void MaterialLawsFollowTheMaterials()
+    {
+        _main.NewFileCommand.Execute(null);
+        var materials = _main.MaterialsViewModel;
+
+        var steel = Curves(materials.StressesCharts.SteelCurve).Single().Points;
+        Assert.Equal(500 / 1.15 / 200, steel[1].X, 9);
+        Assert.Equal(500 / 1.15, steel[2].Y, 9);
+
+        ((MaterialsViewModel)materials).Fck = 45;
+
+        Assert.Equal(45, CurrentProject.Concrete.Fck);
+        var concrete = Curves(materials.StressesCharts.ConcreteCurve).Single().Points;
+        Assert.Equal((1.0, 30 * 0.75), (concrete[10].X, concrete[10].Y));
+        Assert.Equal((3.5, 30.0), (concrete[^1].X, concrete[^1].Y));
+    }
+
+    private static System.Collections.Generic.IReadOnlyList<GraphCurve> Curves(IGraphWithTableViewModel graph) =>
+        ((GraphWithTableViewModel)graph).Curves;
+
+    /// <summary>J3 as App.xaml.cs runs it up to the phase import, the cage set where the wizard sets it.</summary>
+    private void ImportEfforts()
+    {
+        var efforts = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".K5P");
+        File.WriteAllLines(efforts, new[]
+        {
+            "Phase;Excavation;ULS", "0;0;40;300", "-6;250;80;350",
+            "Phase;Service;SLS", "0;0;0;250", "-6;150;0;300",
+            "Phase;Accident;SLS/ULS", "0;0;0;280", "-6;200;0;320"
+        });
+        _main.NewFileCommand.Execute(null);
+        CurrentProject.CircularCage.Elements.Add(new CircularCageElement
+        {
+            Ztop = 0,
+            Zbottom = -6,
+            LongitudinalBars = { new LongitudinalBarGroup { Bars = Enumerable.Range(0, 12).Select(i => new PositionedBar { EdgeDistance = 0.08, Angle = i * 30, Diameter = 25 }).ToList() } },
+            TransversalZones = { new TransversalZone { Ztop = 0, Spacing = 0.2, Diameter = 12 } }
+        });
+        var source = _main.PhasesEnvelopesViewModel.PhasesViewModel.FirstPhaseSource!;
+        source.SelectedSource = EnumPhaseSourceType.Internal_effort_file;
+        source.InternalEffortFile = efforts;
+        _main.PhasesEnvelopesViewModel.PhasesViewModel.ReloadPhasesListCommand.Execute(null);
+    }
+
+    private string SaveImportedProject()
+    {
+        ImportEfforts();
+        return Save(_main.CurrentFile!);
+    }
+
+    private static string Save(IScageFile file)
+    {
+        var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".scg");
+        file.GetSerializerProxy().Serialize(path);
+        return path;
+    }
+}

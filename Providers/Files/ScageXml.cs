@@ -27,7 +27,7 @@ public static class ScageXml
         return (T)Serializer.ReadObject(reader)!;
     }
 
-    /// <summary>Known types: the model's classes and those registered with AddKnownTypes.</summary>
+    /// <summary>Known types: the model's classes and those registered with AddKnownType.</summary>
     private static readonly List<Type> _knownTypes = KnownTypes(typeof(IScageFile).Assembly).ToList();
 
     private static DataContractSerializer Serializer
@@ -39,14 +39,19 @@ public static class ScageXml
         }
     }
 
-    /// <summary>Lets the classes of a type's namespace (for example the validation report's) be written and read.</summary>
-    public static void AddKnownTypes(Type type)
+    /// <summary>
+    /// Lets objects of a type outside the model (for example the validation report) be written
+    /// and read; the types of its properties follow from their declarations.
+    /// </summary>
+    public static void AddKnownType(Type type)
     {
         lock (_knownTypes)
-            _knownTypes.AddRange(KnownTypes(type.Assembly, type.Namespace).Except(_knownTypes));
+        {
+            if (!_knownTypes.Contains(type))
+                _knownTypes.Add(type);
+        }
     }
 
-    private static IEnumerable<Type> KnownTypes(System.Reflection.Assembly assembly, string? nameSpace = null) =>
-        assembly.GetExportedTypes().Where(t => (nameSpace == null || t.Namespace == nameSpace)
-            && t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition && t.GetConstructor(Type.EmptyTypes) != null);
+    private static IEnumerable<Type> KnownTypes(System.Reflection.Assembly assembly) =>
+        assembly.GetExportedTypes().Where(t => t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition && t.GetConstructor(Type.EmptyTypes) != null);
 }

@@ -22,13 +22,13 @@ public class SerializerProxy<T> where T : class
 
     public void Serialize(string path)
     {
-        ScageXml.AddKnownTypes(_target.GetType());
+        ScageXml.AddKnownType(_target.GetType());
         ScageXml.Write(_target, path);
     }
 
     public void DeserializeFromFile(string path)
     {
-        ScageXml.AddKnownTypes(_target.GetType());
+        ScageXml.AddKnownType(_target.GetType());
         var read = ScageXml.Read<T>(path);
         foreach (var property in _target.GetType().GetProperties().Where(p => p.CanRead && p.CanWrite))
         {

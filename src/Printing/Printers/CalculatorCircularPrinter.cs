@@ -2,7 +2,6 @@ using CommonServiceLocator;
 using Scage.Printing.Sections;
 using Scage.Printing.Sections.Calculator.Circular;
 using ScageBusinessLibrary;
-using ScageBusinessLibrary.Wall;
 using System;
 using System.Collections.Generic;
 using System.Linq;

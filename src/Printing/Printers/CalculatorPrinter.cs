@@ -1,7 +1,6 @@
 using OxyPlot;
 using OxyPlot.Series;
 using ScageBusinessLibrary;
-using ScageBusinessLibrary.Wall;
 using Scage.Printing.Sections;
 using Scage.Printing.Sections.Calculator;
 using Scage.Printing.Sections.Calculator.Circular;

@@ -19,21 +19,18 @@ using ScageBusinessLibrary;
 using ScageBusinessLibrary.Phasage;
 using ScageBusinessLibrary.Results;
 using ScageBusinessLibrary.Shared;
-using ScageBusinessLibrary.Wall;
 
 using SolnerexLibrary.GraphWithTable.ViewModel;
 using SolnerexLibrary.Localisation;
 using SolnerexLibrary.PrintingHelpers.FlowDocTable;
 using SolnerexLibrary.Threading;
 
-using SolnerexLibrary.Validation;
 using SolnerexLibrary.ViewModels;
 
 using ViewModels.ViewModel.CircularCage;
 using ViewModels.ViewModel.CircularSteelSections;
 using ViewModels.ViewModel.PhasesEnvelopes;
 using ViewModels.ViewModel.Print;
-using ViewModels.ViewModel.Shared.PhaseEnvelope;
 
 namespace Scage.Printing.Printers
 {

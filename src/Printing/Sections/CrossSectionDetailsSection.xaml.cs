@@ -1,11 +1,6 @@
-using Providers.Contracts.Plot;
 using System.Windows.Controls;
-using SolnerexLibrary.GraphWithTable.Plot;
-using SolnerexLibrary.PrintingHelpers.CustomFlowDoc.Web;
 using SolnerexLibrary.PrintingHelpers.FlowDocTable;
 using ViewModels.ViewModel.CircularCage;
-using ViewModels.ViewModel.RectangularCage;
-using ViewModels.ViewModel.Section;
 
 namespace Scage.Printing.Sections
 {

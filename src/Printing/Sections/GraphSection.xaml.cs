@@ -1,4 +1,3 @@
-using Providers.Contracts.Plot;
 using System.Windows.Controls;
 
 namespace Scage.Printing.Sections

@@ -1,4 +1,3 @@
-using Scage.ViewModels.ComposantModel.Printing;
 
 using System.Windows;
 using System.Windows.Controls;

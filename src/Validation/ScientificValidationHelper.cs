@@ -3,6 +3,8 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading.Tasks;
+using CommunityToolkit.Mvvm.Messaging;
 using ViewModels.ViewModel;
 using Providers.Files;
 using ScageBusinessLibrary;
@@ -15,15 +17,27 @@ using ViewModels.ViewModel.Shared;
 using Automatic_Validation.Business;
 using AutomaticValidation.Entites;
 
-namespace AutomaticValidation.Business
+namespace Scage.Validation
 {
-    static class AutomaticValidationHelper
+    /// <summary>
+    /// Scientific validation and sealing of a folder of projects (command line --validate and
+    /// --seal); with verbose, the progress is also written to the console.
+    /// </summary>
+    static class ScientificValidationHelper
     {
         private static IScageFile _currentProjectReference;
         private static MainViewModel _mainViewModel;
         private static ReportValidation _report;
         private static ProjectValidation _currentProjectValidation;
         private static ILoggerService _logger;
+        private static bool _verbose;
+
+        public static Task StartValidationAsync(string folderName, Scage.MainWindow mainWindow, bool verbose)
+        {
+            _verbose = verbose;
+            StartValidation(folderName, mainWindow);
+            return Task.CompletedTask;
+        }
 
 
         public static void StartValidation(string folderName, Scage.MainWindow mainWindow)
@@ -94,23 +108,63 @@ namespace AutomaticValidation.Business
                 LoadProjectReference(projectFileName);
 
                 _currentProjectValidation = new ProjectValidation { Path = projectFileName };
-                _logger.Info("Start project Validation : " + projectFileName);
+                Progress("Start project Validation : " + projectFileName);
 
                 // Added before the project is opened and calculated, so the project is listed in
                 // the report even if a later step throws.
                 _report.Projects.Add(_currentProjectValidation);
 
                 _mainViewModel.OpenFileCommand.Execute(copyFileName.FullName);
-
-                var launchType = CalculationType.Case;
-                // Projects with phases are recalculated per phase; all others per case.
-                if (_mainViewModel.ProjectViewModel.CaseManagerViewModel.CurrentCase.ScageProject.HasPhases)
-                {
-                    launchType = CalculationType.Phase;
-                }
-                
-                ServiceLocator.Current.GetInstance<CommunityToolkit.Mvvm.Messaging.IMessenger>().Send(new LaunchCalculationMessage(launchType));
+                Recalculate();
                 CheckCases();
+            }
+        }
+
+        /// <summary>
+        /// Recalculates the current case of the open project; its results are in the model when
+        /// this returns.
+        /// </summary>
+        private static void Recalculate()
+        {
+            var launchType = CalculationType.Case;
+            // Projects with phases are recalculated per phase; all others per case.
+            if (_mainViewModel.ProjectViewModel.CaseManagerViewModel.CurrentCase.ScageProject.HasPhases)
+            {
+                launchType = CalculationType.Phase;
+            }
+
+            ServiceLocator.Current.GetInstance<CommunityToolkit.Mvvm.Messaging.IMessenger>().Send(new LaunchCalculationMessage(launchType));
+        }
+
+        /// <summary>
+        /// Recalculates every project under the folder and saves it with its fresh results, so that
+        /// the next validation compares against them.
+        /// </summary>
+        public static Task StartSealingAsync(string folderName, Scage.MainWindow mainWindow, bool verbose)
+        {
+            _verbose = verbose;
+            _logger = ServiceLocator.Current.GetInstance<ILoggerService>();
+            _mainViewModel = mainWindow.DataContext as MainViewModel;
+            if (Directory.Exists(folderName))
+            {
+                foreach (var projectFileName in Directory.GetFiles(folderName, "*.scg", System.IO.SearchOption.AllDirectories))
+                {
+                    Progress("Seal project : " + projectFileName);
+                    _mainViewModel.OpenFileCommand.Execute(projectFileName);
+                    Recalculate();
+                    _mainViewModel.CurrentFile.GetSerializerProxy().Serialize(projectFileName);
+                }
+            }
+            return Task.CompletedTask;
+        }
+
+        /// <summary>Logs a progress line, and writes it to the console in verbose mode.</summary>
+        private static void Progress(string message)
+        {
+            _logger.Info(message);
+            if (_verbose)
+            {
+                Console.WriteLine(message);
             }
         }
 
@@ -126,7 +180,7 @@ namespace AutomaticValidation.Business
                         .ContinueWith(async t => await t);
                 }
                 
-                _logger.Info("Case Validation : " + scageCase.Name);                
+                Progress("Case Validation : " + scageCase.Name);                
                 ValidationFactory.CreateCase<IScageProject>(_currentProjectValidation, scageCase.Name, scageCase.ScageProject, _mainViewModel.ProjectViewModel.CaseManagerViewModel.CurrentCase.Case.ScageProject);
             }
         }

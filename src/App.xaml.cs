@@ -26,8 +26,12 @@ namespace Scage
 
         private const int ATTACH_PARENT_PROCESS = -1;
 
+        private static readonly IServiceLocator _locator = new ServiceProviderLocator(AppServices.Build());
+
         public App()
         {
+            // The services come first, so that HandleError can log from the very start.
+            ServiceLocator.SetLocatorProvider(() => _locator);
             // This handler is registered in the constructor so it is in place before Startup runs.
             Dispatcher.UnhandledException += this.OnDispatcherUnhandledException;
         }

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ScageBusinessLibrary.Model.Nonlinear.TwoDimensional;
 
 namespace Scage.Controls.Cage
 {

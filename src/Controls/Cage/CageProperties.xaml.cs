@@ -1,4 +1,3 @@
-using Scage.Views;
 using System.Windows.Controls;
 
 namespace Scage.Controls.Cage

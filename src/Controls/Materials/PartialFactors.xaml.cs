@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ScageBusinessLibrary.General;
 
 namespace Scage.Controls.Materials
 {

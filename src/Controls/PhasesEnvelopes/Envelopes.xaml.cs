@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ScageBusinessLibrary.Codes;
-using ScageBusinessLibrary.General;
 using UnitsNet;
 using UnitsNet.Units;
 

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ScageBusinessLibrary.General;
 
 namespace Scage.Controls.PhasesEnvelopes
 {

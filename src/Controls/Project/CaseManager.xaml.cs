@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows.Input;
-using Scage.Commands;
 using Scage.Controls.Shared;
 
 namespace Scage.Controls.Project

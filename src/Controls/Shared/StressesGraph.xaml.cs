@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using UnitsNet;
 
-using UnitsNet.NumberExtensions.NumberToArea;
 
 namespace Scage.Controls.Shared
 {

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ScageBusinessLibrary.General;
 using UnitsNet;
 // ReSharper disable InconsistentNaming
 

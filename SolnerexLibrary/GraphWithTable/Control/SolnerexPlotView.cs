@@ -3,8 +3,10 @@
 using System.Reactive.Subjects;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using OxyPlot;
 using OxyPlot.Wpf;
+using SolnerexLibrary.GraphWithTable.ViewModel;
 
 namespace SolnerexLibrary.GraphWithTable.Control;
 
@@ -20,6 +22,9 @@ public class SolnerexPlotView : ContentControl
     {
         Content = _plotView;
         CurrentPlotViewSubject = new BehaviorSubject<PlotView?>(_plotView);
+        // Shows the model of the graph view model it is given as DataContext, until a model is
+        // set directly (printing does).
+        SetBinding(ModelProperty, new Binding(nameof(IGraphWithTableViewModel.OxyModel)));
     }
 
     public PlotModel? Model

@@ -75,11 +75,6 @@ public abstract class InteractionDiagramsViewModelBase : FileViewModelBase, IInt
         OnPropertyChanged(string.Empty);
     }
 
-    public Task ReloadResults()
-    {
-        ReloadResultsSync();
-        return Task.CompletedTask;
-    }
 
     public void ReloadResultsSync()
     {

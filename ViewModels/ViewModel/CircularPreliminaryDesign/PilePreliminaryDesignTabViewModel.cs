@@ -1,38 +1,21 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
 using CommunityToolkit.Mvvm.Messaging;
-using Providers.Files.Results;
-using ScageBusinessLibrary;
 using ScageBusinessLibrary.Options;
 using ScageBusinessLibrary.PreliminaryDesign;
 using SolnerexLibrary.Licence;
-using ViewModels.Messages;
-using ViewModels.ViewModel.Shared;
 
 namespace ViewModels.ViewModel.CircularPreliminaryDesign;
 
-public class PilePreliminaryDesignTabViewModel : FileViewModelBase, IPilePreliminaryDesignTabViewModel
+public class PilePreliminaryDesignTabViewModel : PreliminaryDesignTabViewModelBase<IPilePreliminaryDesignResultViewModel>, IPilePreliminaryDesignTabViewModel
 {
-    public PilePreliminaryDesignTabViewModel(IMessenger messenger, ILicenceProvider licence) : base(messenger)
+    public PilePreliminaryDesignTabViewModel(IMessenger messenger, ILicenceProvider licence)
+        : base(messenger, new PilePreliminaryDesignResultViewModel(messenger, licence))
     {
-        Results = new PilePreliminaryDesignResultViewModel(messenger, licence);
-        messenger.Register<PilePreliminaryDesignTabViewModel, RefreshMessage>(this, (vm, _) =>
-        {
-            vm.Update();
-            vm.Refresh();
-        });
     }
 
     public SearchParametersViewModel SearchParameters { get; private set; } = new(new PreliminaryDesignSearchParameters(), EnumUnitSystem.Metric);
     public IReadOnlyList<PileTorsorsViewModel> Piles { get; private set; } = [];
-    public IPilePreliminaryDesignResultViewModel Results { get; }
-
-    public override void SetDatas(IScageFile file)
-    {
-        base.SetDatas(file);
-        Results.SetDatas(file);
-    }
 
     public override void Update()
     {
@@ -43,28 +26,6 @@ public class PilePreliminaryDesignTabViewModel : FileViewModelBase, IPilePrelimi
             Piles = design.Piles.Select(p => new PileTorsorsViewModel(p)).ToList();
             OnPropertyChanged(string.Empty);
         }
-        Results.Update();
-    }
-
-    public override void Refresh() => Results.Refresh();
-
-    public override void DisconnectMessaging()
-    {
-        base.DisconnectMessaging();
-        Results.DisconnectMessaging();
-    }
-
-    public Task ReloadResults()
-    {
-        ReloadResultsSync();
-        return Task.CompletedTask;
-    }
-
-    /// <summary>Loads the case's result files into the model, then shows them.</summary>
-    public void ReloadResultsSync()
-    {
-        if (File != null)
-            ResultsLoader.LoadPreliminaryDesignResults(File);
-        Results.Update();
+        base.Update();
     }
 }

@@ -88,11 +88,6 @@ public class CircularSteelSectionsTabViewModel : FileViewModelBase, ICircularSte
         BuildResultGraphs();
     }
 
-    public Task ReloadResults()
-    {
-        ReloadResultsSync();
-        return Task.CompletedTask;
-    }
 
     private void ChangeSlsUls(EnumSlsUls slsUls)
     {

@@ -118,15 +118,6 @@ public class PhasesEnvelopesViewModel : FileViewModelBase, IPhasesEnvelopesViewM
         Refresh();
     }
 
-    /// <summary>
-    /// Loads on the calling thread: the validation compares the model right after calling this,
-    /// so the model must not change under it afterwards.
-    /// </summary>
-    public Task ReloadResults()
-    {
-        ReloadResultsSync();
-        return Task.CompletedTask;
-    }
 
     private void ShowLimitState(EnumSlsUls limitState)
     {

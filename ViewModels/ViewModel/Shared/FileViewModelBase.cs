@@ -22,7 +22,13 @@ public interface IFileViewModel : IViewModelBased
 /// <summary>A view model that shows results: ReloadResultsSync loads the case's results into the model and the graphs.</summary>
 public interface IContainsResultViewModel
 {
-    Task ReloadResults();
+    /// <summary>Loads on the calling thread: the validation compares right after calling it.</summary>
+    Task ReloadResults()
+    {
+        ReloadResultsSync();
+        return Task.CompletedTask;
+    }
+
     void ReloadResultsSync();
 }
 

@@ -75,7 +75,6 @@ public abstract class InteractionDiagramsViewModelBase : FileViewModelBase, IInt
         OnPropertyChanged(string.Empty);
     }
 
-
     public void ReloadResultsSync()
     {
         if (File != null)

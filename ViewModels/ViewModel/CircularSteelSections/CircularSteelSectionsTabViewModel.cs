@@ -88,7 +88,6 @@ public class CircularSteelSectionsTabViewModel : FileViewModelBase, ICircularSte
         BuildResultGraphs();
     }
 
-
     private void ChangeSlsUls(EnumSlsUls slsUls)
     {
         _slsUls = slsUls;
@@ -120,10 +119,7 @@ public class CircularSteelSectionsTabViewModel : FileViewModelBase, ICircularSte
     /// <summary>One curve per phase of the selected envelope shown at the current limit state.</summary>
     private void BuildResultGraphs()
     {
-        var shown = _slsUls == EnumSlsUls.Uls ? EnumLimitState.Uls : EnumLimitState.Sls;
-        var results = Project?.Phasage.SelectedEnvelope?.Module2Results
-            .Where(r => r.Phase.LimitState == shown || r.Phase.LimitState == EnumLimitState.SlsUls)
-            .ToList() ?? [];
+        var results = Project?.Phasage.SelectedEnvelope?.Module2Results.Where(r => r.Phase.IsShownAt(_slsUls)).ToList() ?? [];
         foreach (var (graph, value) in _resultGraphs)
             graph.SetCurves(results.Select(r => new GraphCurve(r.Phase.Name, r.Levels.Select(l => new DataPoint(value(l), l.Level)).ToList())));
     }

@@ -118,7 +118,6 @@ public class PhasesEnvelopesViewModel : FileViewModelBase, IPhasesEnvelopesViewM
         Refresh();
     }
 
-
     private void ShowLimitState(EnumSlsUls limitState)
     {
         _limitState = limitState;
@@ -131,10 +130,7 @@ public class PhasesEnvelopesViewModel : FileViewModelBase, IPhasesEnvelopesViewM
         var phasage = Project?.Phasage;
         if (phasage?.SelectedEnvelope == null)
             return [];
-        var limitState = _limitState == EnumSlsUls.Uls ? EnumLimitState.Uls : EnumLimitState.Sls;
-        return phasage.GetPhasesForEnvelope(phasage.SelectedEnvelope)
-            .Where(p => p.LimitState == limitState || p.LimitState == EnumLimitState.SlsUls)
-            .ToList();
+        return phasage.GetPhasesForEnvelope(phasage.SelectedEnvelope).Where(p => p.IsShownAt(_limitState)).ToList();
     }
 
     private bool Shows(int graph) => ShownPhases().Any(p => p.Efforts.Any(e => _graphs[graph].Value(e) != 0));

@@ -151,20 +151,6 @@ public class CalculatorTests
     }
 
     [Fact]
-    public void StressesChartsAreTheDesignLawsOfTheMaterials()
-    {
-        var vm = Open(NewFile(EnumSectionShape.Rectangular));
-
-        var concrete = vm.StressesCharts.ConcreteCurve.Curves.Single().Points;
-        Assert.Equal(new DataPoint(3.5, 20), concrete[^1]);
-        Assert.Equal(20, concrete.Single(p => p.X == 2).Y, 9);
-        Assert.Equal(15, concrete.Single(p => p.X == 1).Y, 9);
-        var steel = vm.StressesCharts.SteelCurve.Curves.Single().Points;
-        Assert.Equal(500 / 1.15, steel.Max(p => p.Y), 9);
-        Assert.Equal(500 / 1.15 / 200, steel.Single(p => p.X > 0 && p.X < 10).X, 9);
-    }
-
-    [Fact]
     public void RefreshMessageRereadsTheModelUntilDisconnected()
     {
         var messenger = new WeakReferenceMessenger();

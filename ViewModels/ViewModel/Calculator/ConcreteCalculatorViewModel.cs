@@ -9,6 +9,7 @@ using SolnerexLibrary.Licence;
 using ViewModels.Messages;
 using ViewModels.ViewModel.Calculator.Circular;
 using ViewModels.ViewModel.Data;
+using ViewModels.ViewModel.Materials;
 using ViewModels.ViewModel.Shared;
 
 namespace ViewModels.ViewModel.Calculator;
@@ -24,7 +25,7 @@ public class ConcreteCalculatorViewModel : FileViewModelBase, IConcreteCalculato
     {
         _licence = licence;
         _calculationProvider = calculationProvider;
-        StressesCharts = new StressesChartsViewModel(licence.IsEvaluation);
+        StressesCharts = new StressesCharts(licence.IsEvaluation);
         RectangularCalculatorResultsCardViewModel = new SectionResultsCardViewModel(licence.IsEvaluation);
         SectionTCalculatorResultsCardViewModel = new SectionResultsCardViewModel(licence.IsEvaluation);
         Design = new LineDesignsViewModel<IRectangularLineDesignViewModel>(BuildCards);
@@ -45,7 +46,7 @@ public class ConcreteCalculatorViewModel : FileViewModelBase, IConcreteCalculato
         private set => SetProperty(ref _geometryViewModel, value);
     }
 
-    public StressesChartsViewModel StressesCharts { get; }
+    public StressesCharts StressesCharts { get; }
     public LineDesignsViewModel<IRectangularLineDesignViewModel> Design { get; }
     public LineDesignsViewModel<ITSectionLineDesignViewModel> TSectionDesign { get; }
     public LineDesignsViewModel<ICircularLineDesignViewModel> CircularDesign { get; }
@@ -77,7 +78,7 @@ public class ConcreteCalculatorViewModel : FileViewModelBase, IConcreteCalculato
     public override void Refresh()
     {
         if (Calculator != null)
-            StressesCharts.Build(Calculator.Concrete, Calculator.Steel);
+            StressesCharts.SetMaterials(Calculator.Concrete, Calculator.Steel);
         BuildCards();
     }
 

@@ -1,6 +1,7 @@
 using ScageBusinessLibrary.Calculator;
 using ViewModels.ViewModel.Calculator.Circular;
 using ViewModels.ViewModel.Data;
+using ViewModels.ViewModel.Materials;
 using ViewModels.ViewModel.Shared;
 
 namespace ViewModels.ViewModel.Calculator;
@@ -14,7 +15,7 @@ public interface IConcreteCalculatorViewModel : IFileViewModel
     ReinforcedConcreteCalculator? Calculator { get; }
     /// <summary>Null until Update has read a calculator.</summary>
     CalculatorGeometryViewModel? GeometryViewModel { get; }
-    StressesChartsViewModel StressesCharts { get; }
+    StressesCharts StressesCharts { get; }
     LineDesignsViewModel<IRectangularLineDesignViewModel> Design { get; }
     LineDesignsViewModel<ITSectionLineDesignViewModel> TSectionDesign { get; }
     LineDesignsViewModel<ICircularLineDesignViewModel> CircularDesign { get; }

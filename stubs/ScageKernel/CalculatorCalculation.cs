@@ -1,3 +1,4 @@
+// Part of the calculation kernel stand-in (see Program.cs): the real kernel is not rebuilt here.
 using System;
 using System.Collections.Generic;
 using Providers.Files;

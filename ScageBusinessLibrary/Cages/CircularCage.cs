@@ -9,8 +9,30 @@ namespace ScageBusinessLibrary.Cages;
 /// </summary>
 public class CircularCage
 {
+    // The default element of a new project: a ring of bars and one zone of hoops.
+    private const int DefaultBarCount = 16;
+    private const double DefaultBarDiameter = 25;
+    private const double DefaultEdgeDistance = 0.075;
+    private const double DefaultHoopDiameter = 12;
+    private const double DefaultHoopSpacing = 0.2;
+
     public double Diameter { get; set; } = 1.0;
     public List<CircularCageElement> Elements { get; set; } = new();
+
+    /// <summary>Adds the default element from ztop down to zbottom (m).</summary>
+    public void AddDefaultElement(double ztop, double zbottom)
+    {
+        var bars = new LongitudinalBarGroup();
+        for (var i = 0; i < DefaultBarCount; i++)
+            bars.Bars.Add(new PositionedBar { EdgeDistance = DefaultEdgeDistance, Angle = i * 360.0 / DefaultBarCount, Diameter = DefaultBarDiameter });
+        Elements.Add(new CircularCageElement
+        {
+            Ztop = ztop,
+            Zbottom = zbottom,
+            LongitudinalBars = { bars },
+            TransversalZones = { new TransversalZone { Ztop = ztop, Spacing = DefaultHoopSpacing, Diameter = DefaultHoopDiameter } }
+        });
+    }
 }
 
 /// <summary>One element between its top and bottom levels (m).</summary>

@@ -5,7 +5,6 @@ using CommunityToolkit.Mvvm.Messaging;
 using Providers.Calculation;
 using Providers.Files;
 using ScageBusinessLibrary;
-using ScageBusinessLibrary.Cages;
 using ScageBusinessLibrary.Cases;
 using ScageBusinessLibrary.Phasage;
 using ScageBusinessLibrary.PreliminaryDesign;
@@ -50,6 +49,8 @@ public class MainViewModelTests
         _main.PhasesEnvelopesSteelDesignViewModel.EnvelopesViewModel.AlCalculationCommand.Execute(null);
 
         var phasage = CurrentProject.Phasage;
+        var element = Assert.Single(CurrentProject.CircularCage.Elements);
+        Assert.Equal((0.0, -25.0), (element.Ztop, element.Zbottom));
         Assert.Equal(new[] { "Excavation", "Service", "Accident" }, phasage.Phases.Select(p => p.Name));
         var envelope = Assert.Single(phasage.Envelopes);
         Assert.Same(envelope, phasage.SelectedEnvelope);
@@ -113,11 +114,12 @@ public class MainViewModelTests
         _main.PhasesEnvelopesViewModel.PhasesViewModel.ReloadPhasesListCommand.Execute(null);
         var vm = _main.PhasesEnvelopesViewModel;
         Assert.Equal(3, CurrentProject.Phasage.Phases.Count);
+        Assert.Single(CurrentProject.CircularCage.Elements);
 
         vm.ChangeSlsUlsToUlsCommand.Execute(null);
         var uls = Curves(vm.BendingMomentsX);
         Assert.Equal(new[] { "Excavation", "Accident" }, uls.Select(c => c.Title));
-        Assert.Equal(new[] { (0.0, 0.0), (250.0, -6.0) }, uls[0].Points.Select(p => (p.X, p.Y)));
+        Assert.Equal(new[] { (0.0, 0.0), (250.0, -25.0) }, uls[0].Points.Select(p => (p.X, p.Y)));
         Assert.True(vm.ShowShearForcesX);
         Assert.False(vm.ShowBendingMomentsY);
 
@@ -148,24 +150,17 @@ public class MainViewModelTests
     private static System.Collections.Generic.IReadOnlyList<GraphCurve> Curves(IGraphWithTableViewModel graph) =>
         ((GraphWithTableViewModel)graph).Curves;
 
-    /// <summary>J3 as App.xaml.cs runs it up to the phase import, the cage set where the wizard sets it.</summary>
+    /// <summary>J3 as App.xaml.cs runs it up to the phase import: the new project gets its default cage.</summary>
     private void ImportEfforts()
     {
         var efforts = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".K5P");
         File.WriteAllLines(efforts, new[]
         {
-            "Phase;Excavation;ULS", "0;0;40;300", "-6;250;80;350",
-            "Phase;Service;SLS", "0;0;0;250", "-6;150;0;300",
-            "Phase;Accident;SLS/ULS", "0;0;0;280", "-6;200;0;320"
+            "Phase;Excavation;ULS", "0;0;40;300", "-25;250;80;350",
+            "Phase;Service;SLS", "0;0;0;250", "-25;150;0;300",
+            "Phase;Accident;SLS/ULS", "0;0;0;280", "-25;200;0;320"
         });
         _main.NewFileCommand.Execute(null);
-        CurrentProject.CircularCage.Elements.Add(new CircularCageElement
-        {
-            Ztop = 0,
-            Zbottom = -6,
-            LongitudinalBars = { new LongitudinalBarGroup { Bars = Enumerable.Range(0, 12).Select(i => new PositionedBar { EdgeDistance = 0.08, Angle = i * 30, Diameter = 25 }).ToList() } },
-            TransversalZones = { new TransversalZone { Ztop = 0, Spacing = 0.2, Diameter = 12 } }
-        });
         var source = _main.PhasesEnvelopesViewModel.PhasesViewModel.FirstPhaseSource!;
         source.SelectedSource = EnumPhaseSourceType.Internal_effort_file;
         source.InternalEffortFile = efforts;

@@ -99,7 +99,7 @@ public class PhasesEnvelopesViewModel : FileViewModelBase, IPhasesEnvelopesViewM
     public IGraphWithTableViewModel ShearForcesX => _graphs[3].Graph;
     public IGraphWithTableViewModel ShearForcesY => _graphs[4].Graph;
 
-    public override void Update() => PhasesViewModel.Update(Project?.Phasage);
+    public override void Update() => PhasesViewModel.Update(Project?.Phasage, Project?.CircularCage);
 
     /// <summary>Each graph gets one curve (effort against level) per phase shown.</summary>
     public override void Refresh()

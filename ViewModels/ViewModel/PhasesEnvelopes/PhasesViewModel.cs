@@ -15,6 +15,7 @@ public class PhasesViewModel : ObservableObject, IViewModelBased
 {
     private readonly IMessenger _messenger;
     private ProjectPhasage? _phasage;
+    private ScageBusinessLibrary.Cages.CircularCage? _cage;
 
     public PhasesViewModel(IMessenger messenger)
     {
@@ -28,9 +29,10 @@ public class PhasesViewModel : ObservableObject, IViewModelBased
 
     public ICommand ReloadPhasesListCommand { get; }
 
-    public void Update(ProjectPhasage? phasage)
+    public void Update(ProjectPhasage? phasage, ScageBusinessLibrary.Cages.CircularCage? cage)
     {
         _phasage = phasage;
+        _cage = cage;
         var source = phasage?.PhaseSources.FirstOrDefault();
         if (source != FirstPhaseSource?.PhaseSource)
             FirstPhaseSource = source == null ? null : new PhaseSourceViewModel(source, _messenger);
@@ -41,7 +43,8 @@ public class PhasesViewModel : ObservableObject, IViewModelBased
 
     /// <summary>
     /// Replaces the phases with those read from each source's effort file, all in one new
-    /// envelope, which becomes the selected one.
+    /// envelope, which becomes the selected one. A cage without element (a new project) gets the
+    /// default element over the levels read.
     /// </summary>
     private void ReloadPhasesList()
     {
@@ -54,6 +57,9 @@ public class PhasesViewModel : ObservableObject, IViewModelBased
             .ToList();
         foreach (var phase in phases)
             phase.RefEnvelope = envelope;
+        var levels = phases.SelectMany(p => p.Efforts).Select(e => e.Level).ToList();
+        if (_cage is { Elements.Count: 0 } && levels.Count > 0)
+            _cage.AddDefaultElement(levels.Max(), levels.Min());
         _phasage.Phases.Clear();
         _phasage.Phases.AddRange(phases);
         _phasage.Envelopes = [envelope];

@@ -66,6 +66,7 @@ public class CircularSteelSectionsTabViewModel : FileViewModelBase, ICircularSte
     public IGraphWithTableViewModel TensileSteelStress => _resultGraphs[4].Graph;
     public IGraphWithTableViewModel ConcreteCompressiveStress => _resultGraphs[5].Graph;
     public IGraphWithTableViewModel CircularSlsCrack => _resultGraphs[6].Graph;
+    public IReadOnlyList<IEnvelope> Envelopes => Project?.Phasage.Envelopes ?? [];
 
     public override void SetDatas(IScageFile file)
     {
@@ -79,6 +80,7 @@ public class CircularSteelSectionsTabViewModel : FileViewModelBase, ICircularSte
         _circularCageEditor.Refresh();
         BuildSteelSections();
         BuildResultGraphs();
+        OnPropertyChanged(nameof(Envelopes));
     }
 
     public void ReloadResultsSync()

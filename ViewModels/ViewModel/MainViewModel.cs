@@ -9,8 +9,6 @@ using Providers.Calculation;
 using Providers.Files;
 using Providers.Files.Results;
 using ScageBusinessLibrary;
-using ScageBusinessLibrary.Cases;
-using ScageBusinessLibrary.Phasage;
 using SolnerexLibrary.Logging;
 using ViewModels.Messages;
 using ViewModels.ViewModel.Calculator;
@@ -111,8 +109,7 @@ public class MainViewModel : ObservableObject, IMainViewModel
     /// <summary>A file with one circular cage case, whose phasage has a first (effort file) phase source.</summary>
     private void NewFile()
     {
-        var scageCase = new ScageCase { Name = "Case 1", ScageProject = new ScageProject { CaseType = EnumCaseType.CircularCage } };
-        scageCase.ScageProject.Phasage.PhaseSources.Add(new PhaseSource { Id = 1, Name = "Source 1" });
+        var scageCase = CaseManagerViewModel.NewCase("Case 1");
         IScageFile file = new ScageFile();
         file.ProjectCaseManager.Cases.Add(scageCase);
         file.ProjectCaseManager.CurrentCase = scageCase;

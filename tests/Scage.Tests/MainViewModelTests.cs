@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using CommunityToolkit.Mvvm.Messaging;
+using OxyPlot;
 using Providers.Calculation;
 using Providers.Files;
 using ScageBusinessLibrary;
@@ -111,8 +113,10 @@ public class MainViewModelTests
     public void PhaseGraphsShowThePhasesOfTheLimitStateShown()
     {
         ImportEfforts();
+        var listed = _main.PhasesEnvelopesViewModel.PhasesViewModel.Phases;
         _main.PhasesEnvelopesViewModel.PhasesViewModel.ReloadPhasesListCommand.Execute(null);
         var vm = _main.PhasesEnvelopesViewModel;
+        Assert.NotSame(listed, vm.PhasesViewModel.Phases);
         Assert.Equal(3, CurrentProject.Phasage.Phases.Count);
         Assert.Single(CurrentProject.CircularCage.Elements);
 
@@ -127,6 +131,45 @@ public class MainViewModelTests
         Assert.Equal(new[] { "Service", "Accident" }, Curves(vm.BendingMomentsX).Select(c => c.Title));
         Assert.False(vm.ShowShearForcesX);
         Assert.True(vm.ShowAxialForces);
+    }
+
+    [Fact]
+    public void ChoosingTheAddCaseItemAddsANewCaseAndSelectsIt()
+    {
+        _main.NewFileCommand.Execute(null);
+        var caseManager = _main.ProjectViewModel.CaseManagerViewModel;
+
+        caseManager.SelectedItem = caseManager.Cases.Last();
+
+        var cases = _main.CurrentFile!.ProjectCaseManager.Cases;
+        Assert.Equal(new[] { "Case 1", "Case 2" }, cases.Select(c => c.Name));
+        Assert.Same(cases[1], _main.CurrentFile.ProjectCaseManager.CurrentCase);
+        Assert.Same(cases[1], ((CaseViewModel)caseManager.SelectedItem!).Case);
+        Assert.Equal(cases, caseManager.Cases.OfType<CaseViewModel>().Select(c => c.Case));
+        Assert.IsType<AddCase>(caseManager.Cases.Last());
+        Assert.Single(CurrentProject.Phasage.PhaseSources);
+    }
+
+    [Fact]
+    public void AGraphShownInAPlotViewGivesTheNextViewItsOwnModel()
+    {
+        ImportEfforts();
+        var graph = _main.PhasesEnvelopesViewModel.BendingMomentsX;
+
+        var shown = graph.OxyModel!;
+        Assert.Same(shown, graph.OxyModel);
+        ((IPlotModel)shown).AttachPlotView(DispatchProxy.Create<IPlotView, PlotViewProxy>());
+
+        var second = graph.OxyModel!;
+        Assert.NotSame(shown, second);
+        Assert.Equal(shown.Series.Count, second.Series.Count);
+        ((IPlotModel)second).AttachPlotView(DispatchProxy.Create<IPlotView, PlotViewProxy>());
+    }
+
+    /// <summary>A plot view that does nothing, for models to be attached to.</summary>
+    public class PlotViewProxy : DispatchProxy
+    {
+        protected override object? Invoke(MethodInfo? targetMethod, object?[]? args) => null;
     }
 
     [Fact]

@@ -35,8 +35,11 @@ public class GraphWithTableViewModel : IGraphWithTableViewModel, INotifyProperty
 
     public IReadOnlyList<GraphCurve> Curves => _curves;
 
-    /// <summary>The plot model, built from the current curves on first read.</summary>
-    public PlotModel? OxyModel => _model ??= BuildModel();
+    /// <summary>
+    /// The plot model, built from the current curves on first read, and built anew for a reader
+    /// while the last one is shown in a plot view (a PlotModel sits in one plot view only).
+    /// </summary>
+    public PlotModel? OxyModel => _model is { PlotView: null } ? _model : _model = BuildModel();
 
     /// <summary>Replaces the curves; the model is dropped and listeners are told to read it again.</summary>
     public void SetCurves(IEnumerable<GraphCurve> curves)

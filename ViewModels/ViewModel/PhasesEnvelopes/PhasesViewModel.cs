@@ -60,8 +60,8 @@ public class PhasesViewModel : ObservableObject, IViewModelBased
         var levels = phases.SelectMany(p => p.Efforts).Select(e => e.Level).ToList();
         if (_cage is { Elements.Count: 0 } && levels.Count > 0)
             _cage.AddDefaultElement(levels.Max(), levels.Min());
-        _phasage.Phases.Clear();
-        _phasage.Phases.AddRange(phases);
+        // A new list, so that the views showing Phases read it again.
+        _phasage.Phases = [.. phases];
         _phasage.Envelopes = [envelope];
         _phasage.SelectedEnvelope = envelope;
         _messenger.Send(new RefreshMessage());

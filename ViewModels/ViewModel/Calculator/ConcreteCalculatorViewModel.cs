@@ -5,6 +5,7 @@ using Providers.Calculation;
 using Providers.Files.Results;
 using ScageBusinessLibrary;
 using ScageBusinessLibrary.Calculator;
+using ScageBusinessLibrary.Materials;
 using SolnerexLibrary.Licence;
 using ViewModels.Messages;
 using ViewModels.ViewModel.Calculator.Circular;
@@ -47,6 +48,18 @@ public class ConcreteCalculatorViewModel : FileViewModelBase, IConcreteCalculato
     }
 
     public StressesCharts StressesCharts { get; }
+
+    private Concrete Concrete => Calculator?.Concrete ?? new();
+    private Steel Steel => Calculator?.Steel ?? new();
+
+    public double Fck => Concrete.Fck;
+    public double GammaC => Concrete.GammaC;
+    public double Fcd => Concrete.Fck / Concrete.GammaC;
+    public double Fyk => Steel.Fyk;
+    public double GammaS => Steel.GammaS;
+    public double Fyd => Steel.Fyk / Steel.GammaS;
+    public double Es => Steel.Es;
+
     public LineDesignsViewModel<IRectangularLineDesignViewModel> Design { get; }
     public LineDesignsViewModel<ITSectionLineDesignViewModel> TSectionDesign { get; }
     public LineDesignsViewModel<ICircularLineDesignViewModel> CircularDesign { get; }

@@ -16,6 +16,14 @@ public interface IConcreteCalculatorViewModel : IFileViewModel
     /// <summary>Null until Update has read a calculator.</summary>
     CalculatorGeometryViewModel? GeometryViewModel { get; }
     StressesCharts StressesCharts { get; }
+    /// <summary>The calculator's concrete and steel (MPa), named as in IMaterialsViewModel.</summary>
+    double Fck { get; }
+    double GammaC { get; }
+    double Fcd { get; }
+    double Fyk { get; }
+    double GammaS { get; }
+    double Fyd { get; }
+    double Es { get; }
     LineDesignsViewModel<IRectangularLineDesignViewModel> Design { get; }
     LineDesignsViewModel<ITSectionLineDesignViewModel> TSectionDesign { get; }
     LineDesignsViewModel<ICircularLineDesignViewModel> CircularDesign { get; }

@@ -8,8 +8,8 @@ namespace Scage.Printing.Sections.Calculator.Circular
     public partial class CircularCalculatorBendingResultSection : UserControl
     {
         /// <summary>
-        /// Only InitializeComponent runs here, so FlowDoc and DocSection start out empty and
-        /// callers must fill them afterwards.
+        /// Only InitializeComponent runs here; DocSection's bindings show the values once callers
+        /// set its DataContext.
         /// </summary>
         public CircularCalculatorBendingResultSection()
         {

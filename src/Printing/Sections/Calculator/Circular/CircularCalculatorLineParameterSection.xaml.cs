@@ -8,8 +8,8 @@ namespace Scage.Printing.Sections.Calculator.Circular
     public partial class CircularCalculatorLineParameterSection : UserControl
     {
         /// <summary>
-        /// After InitializeComponent, DocSection is an empty Section inside FlowDoc, ready for
-        /// content added from outside this class.
+        /// After InitializeComponent, DocSection is a Section inside FlowDoc whose bindings read
+        /// the DataContext set from outside this class.
         /// </summary>
         public CircularCalculatorLineParameterSection()
         {

@@ -8,8 +8,8 @@ namespace Scage.Printing.Sections.Calculator.Circular
     public partial class CircularDimensionSection : UserControl
     {
         /// <summary>
-        /// Once InitializeComponent returns, FlowDoc holds one empty DocSection and this class adds
-        /// nothing to it.
+        /// Once InitializeComponent returns, FlowDoc holds one DocSection bound to its DataContext
+        /// and this class adds nothing to it.
         /// </summary>
         public CircularDimensionSection()
         {

@@ -10,20 +10,11 @@ namespace ViewModels.ViewModel.Calculator;
 /// The reinforced-concrete section calculator of a file: its section, the design laws of its
 /// materials, its design lines per section shape and the results of the selected line.
 /// </summary>
-public interface IConcreteCalculatorViewModel : IFileViewModel
+public interface IConcreteCalculatorViewModel : IFileViewModel, IMaterialValues
 {
     ReinforcedConcreteCalculator? Calculator { get; }
     /// <summary>Null until Update has read a calculator.</summary>
     CalculatorGeometryViewModel? GeometryViewModel { get; }
-    StressesCharts StressesCharts { get; }
-    /// <summary>The calculator's concrete and steel (MPa), named as in IMaterialsViewModel.</summary>
-    double Fck { get; }
-    double GammaC { get; }
-    double Fcd { get; }
-    double Fyk { get; }
-    double GammaS { get; }
-    double Fyd { get; }
-    double Es { get; }
     LineDesignsViewModel<IRectangularLineDesignViewModel> Design { get; }
     LineDesignsViewModel<ITSectionLineDesignViewModel> TSectionDesign { get; }
     LineDesignsViewModel<ICircularLineDesignViewModel> CircularDesign { get; }

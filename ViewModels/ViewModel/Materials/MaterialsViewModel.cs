@@ -6,8 +6,13 @@ using ViewModels.ViewModel.Shared;
 
 namespace ViewModels.ViewModel.Materials;
 
-/// <summary>The current case's concrete and steel (MPa) and their design laws.</summary>
-public interface IMaterialsViewModel : IFileViewModel
+/// <summary>The current case's concrete and steel and their design laws.</summary>
+public interface IMaterialsViewModel : IFileViewModel, IMaterialValues
+{
+}
+
+/// <summary>Concrete and steel (MPa) and their design laws, as the material print sections show them.</summary>
+public interface IMaterialValues
 {
     StressesCharts StressesCharts { get; }
     double Fck { get; }

@@ -66,6 +66,6 @@ internal static class CageCalculation
         var largest = project.CircularCage.Elements.SelectMany(e => e.LongitudinalBars).SelectMany(g => g.Bars)
             .Select(b => b.Diameter / 1000).DefaultIfEmpty(0).Max();
         var fctd = 0.7 * 0.3 * Math.Pow(project.Concrete.Fck, 2.0 / 3) / project.Concrete.GammaC;
-        return largest / 4 * (project.Steel.Fyk / project.Steel.GammaS) / (2.25 * fctd);
+        return largest / 4 * project.Steel.Fyd / (2.25 * fctd);
     }
 }

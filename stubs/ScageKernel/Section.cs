@@ -62,7 +62,7 @@ internal class Section
     public List<Layer> Layers { get; }
     /// <summary>Depth of the concrete centroid below the top face (m).</summary>
     public double Centroid { get; }
-    private double Fyd => _steel.Fyk / _steel.GammaS;
+    private double Fyd => _steel.Fyd;
 
     /// <summary>A T section (a rectangle when the flange is as wide as the web or has no thickness).</summary>
     public static Section Tee(double height, double web, double flange, double flangeThickness, IEnumerable<Layer> layers, Concrete concrete, Steel steel) =>

@@ -54,10 +54,10 @@ public class ConcreteCalculatorViewModel : FileViewModelBase, IConcreteCalculato
 
     public double Fck => Concrete.Fck;
     public double GammaC => Concrete.GammaC;
-    public double Fcd => Concrete.Fck / Concrete.GammaC;
+    public double Fcd => Concrete.Fcd;
     public double Fyk => Steel.Fyk;
     public double GammaS => Steel.GammaS;
-    public double Fyd => Steel.Fyk / Steel.GammaS;
+    public double Fyd => Steel.Fyd;
     public double Es => Steel.Es;
 
     public LineDesignsViewModel<IRectangularLineDesignViewModel> Design { get; }

@@ -38,10 +38,10 @@ public class MaterialsViewModel : FileViewModelBase, IMaterialsViewModel
 
     public double Fck { get => Concrete.Fck; set => Write(() => Concrete.Fck = value); }
     public double GammaC { get => Concrete.GammaC; set => Write(() => Concrete.GammaC = value); }
-    public double Fcd => Concrete.Fck / Concrete.GammaC;
+    public double Fcd => Concrete.Fcd;
     public double Fyk { get => Steel.Fyk; set => Write(() => Steel.Fyk = value); }
     public double GammaS { get => Steel.GammaS; set => Write(() => Steel.GammaS = value); }
-    public double Fyd => Steel.Fyk / Steel.GammaS;
+    public double Fyd => Steel.Fyd;
     public double Es { get => Steel.Es; set => Write(() => Steel.Es = value); }
 
     public override void Refresh()

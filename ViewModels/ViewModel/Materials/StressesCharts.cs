@@ -32,7 +32,7 @@ public class StressesCharts
 
     public void SetMaterials(Concrete concrete, Steel steel)
     {
-        var fcd = concrete.Fck / concrete.GammaC;
+        var fcd = concrete.Fcd;
         var concretePoints = new List<DataPoint>();
         for (var i = 0; i <= 20; i++)
         {
@@ -42,7 +42,7 @@ public class StressesCharts
         concretePoints.Add(new DataPoint(Epscu2, fcd));
         _concreteCurve.SetCurves([new GraphCurve("fcd = " + fcd.ToString("0.00") + " MPa", concretePoints)]);
 
-        var fyd = steel.Fyk / steel.GammaS;
+        var fyd = steel.Fyd;
         var steelPoints = new List<DataPoint> { new(0, 0), new(fyd / steel.Es * 1000, fyd), new(SteelDrawnStrain, fyd) };
         _steelCurve.SetCurves([new GraphCurve("fyd = " + fyd.ToString("0.00") + " MPa", steelPoints)]);
     }

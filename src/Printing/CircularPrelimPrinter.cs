@@ -253,7 +253,7 @@ namespace Scage.Printing
                 IPilePreliminaryDesignResultViewModel resultVm2 = null;
                 // A second view model is needed only when two different situations must appear
                 // side by side. Without it, both plots would draw the same selected situation.
-                if ((resultVm.SeveralUlsSituation && resultVm.ShowSlsInteractionDiagram) || (resultVm.SeveralSlsSituation && resultVm.ShowUlsInteractionDiagram))
+                if (resultVm.SeveralUlsSituation || (resultVm.SeveralSlsSituation && resultVm.ShowUlsInteractionDiagram))
                 {
                     resultVm2 = ServiceLocator.Current.GetInstance<IPilePreliminaryDesignResultViewModel>();
                     resultVm2.SetDatas(currentFile);
@@ -270,11 +270,18 @@ namespace Scage.Printing
                     resultVm2.SelectedResultLine = resultVm2.SynthesisTable[i];
                     resultVm2.Refresh();
 
-                    // The second view model always takes the second situation, index 1, so both
-                    // lists need at least two entries on this path. The first view model is moved
-                    // to index 0 only where several situations exist.
-                    resultVm2.SelectedUlsSituation = resultVm2.UlsSituationList[1];
-                    resultVm2.SelectedSlsSituation = resultVm2.SlsSituationList[1];
+                    // The second view model takes the second situation, index 1, of each list that
+                    // has several. The first view model is moved to index 0 only where several
+                    // situations exist.
+                    if (resultVm2.SeveralUlsSituation)
+                    {
+                        resultVm2.SelectedUlsSituation = resultVm2.UlsSituationList[1];
+                    }
+
+                    if (resultVm2.SeveralSlsSituation)
+                    {
+                        resultVm2.SelectedSlsSituation = resultVm2.SlsSituationList[1];
+                    }
 
                     if (resultVm.SeveralUlsSituation)
                     {
@@ -305,8 +312,7 @@ namespace Scage.Printing
                     }
                     if (resultVm.SeveralUlsSituation)
                     {
-                        // resultVm2 is set only when the condition above held. This branch relies
-                        // on SeveralUlsSituation coming together with a shown SLS diagram.
+                        // resultVm2 is set whenever SeveralUlsSituation holds (condition above).
                         PreparePreliminaryDesignResultInteractionDiagrams(
                             dualSection, 2, resultVm2.UlsInteractionDiagram, "", resultVm2.SelectedUlsSituationName);
                     }
@@ -479,9 +485,17 @@ namespace Scage.Printing
 
                 resultVm.SelectedResultLine = resultVm.Results[i];
                 // Each line is drawn for two situations. The first view model takes index 0 and
-                // the second takes index 1, so both situation lists need at least two entries.
-                resultVm.SelectedUlsSituation = resultVm.UlsSituationList[0];
-                resultVm.SelectedSlsSituation = resultVm.SlsSituationList[0];
+                // the second takes index 1, of each list that holds them; with a single situation,
+                // the second view model shows that one too.
+                if (resultVm.ShowUlsInteractionDiagram)
+                {
+                    resultVm.SelectedUlsSituation = resultVm.UlsSituationList[0];
+                }
+
+                if (resultVm.ShowSlsInteractionDiagram)
+                {
+                    resultVm.SelectedSlsSituation = resultVm.SlsSituationList[0];
+                }
                 resultVm.Refresh();
 
                 var resultVm2 =
@@ -502,8 +516,15 @@ namespace Scage.Printing
                 }
 
                 resultVm2.SelectedResultLine = resultVm2.Results[i];
-                resultVm2.SelectedUlsSituation = resultVm2.UlsSituationList[1];
-                resultVm2.SelectedSlsSituation = resultVm2.SlsSituationList[1];
+                if (resultVm2.SeveralUlsSituation)
+                {
+                    resultVm2.SelectedUlsSituation = resultVm2.UlsSituationList[1];
+                }
+
+                if (resultVm2.SeveralSlsSituation)
+                {
+                    resultVm2.SelectedSlsSituation = resultVm2.SlsSituationList[1];
+                }
                 resultVm2.Refresh();
 
                 _dispatcher.Invoke(() =>

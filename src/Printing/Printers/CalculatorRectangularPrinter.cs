@@ -59,10 +59,10 @@ namespace Scage.Printing.Printers
         {
             IConcreteCalculatorViewModel tempCalculatorVm = CommonServiceLocator.ServiceLocator.Current
                 .GetInstance<IConcreteCalculatorViewModel>();
-            tempCalculatorVm.SetDatas(_scageFile);
-            // Disconnected before Update so this temporary instance does not react to messages
-            // meant for the live calculator.
+            // Disconnected before SetDatas and Update, as in the base printer, so this temporary
+            // instance does not react to messages meant for the live calculator.
             tempCalculatorVm.DisconnectMessaging();
+            tempCalculatorVm.SetDatas(_scageFile);
             tempCalculatorVm.Update();
             tempCalculatorVm.Design.SelectedLineDesignViewModel = line;
             tempCalculatorVm.RefreshSync();

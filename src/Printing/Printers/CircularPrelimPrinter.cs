@@ -253,10 +253,10 @@ namespace Scage.Printing.Printers
 
                 //On prend les seconds torseurs chacun de son côté
                 IPilePreliminaryDesignResultViewModel? resultVm2 = null;
-                // A second view model is built only when one limit state has two situations and
-                // the other diagram is also shown; it holds the second situation of each list so
-                // both can be printed side by side with the first.
-                if (resultVm.SeveralUlsSituation && resultVm.ShowSlsInteractionDiagram
+                // A second view model is built when ULS has two situations, or SLS has two and the
+                // ULS diagram is also shown; it holds the second situation of each list that has
+                // one, so both can be printed side by side with the first.
+                if (resultVm.SeveralUlsSituation
                     || resultVm.SeveralSlsSituation && resultVm.ShowUlsInteractionDiagram)
                 {
                     resultVm2 = ServiceLocator.Current.GetInstance<IPilePreliminaryDesignResultViewModel>();
@@ -273,8 +273,10 @@ namespace Scage.Printing.Printers
 
                     //when we have 2 situation to display, we takes the second torsor of both
 
-                    resultVm2.SelectedUlsSituation = resultVm2.UlsSituationList[1];
-                    resultVm2.SelectedSlsSituation = resultVm2.SlsSituationList[1];
+                    if (resultVm2.SeveralUlsSituation)
+                        resultVm2.SelectedUlsSituation = resultVm2.UlsSituationList[1];
+                    if (resultVm2.SeveralSlsSituation)
+                        resultVm2.SelectedSlsSituation = resultVm2.SlsSituationList[1];
 
                     if (resultVm.SeveralUlsSituation)
                     {
@@ -307,8 +309,7 @@ namespace Scage.Printing.Printers
                     if (resultVm.SeveralUlsSituation)
                     {
                         // The second slot shows the second ULS situation from resultVm2, which
-                        // exists here because SeveralUlsSituation with a shown SLS diagram is one
-                        // of the conditions that created it.
+                        // exists here because SeveralUlsSituation alone created it.
                         PreparePreliminaryDesignResultInteractionDiagrams(section, 2, resultVm2!.UlsInteractionDiagram, "", resultVm2.SelectedUlsSituationName!);
                     }
                     else if (resultVm.ShowUlsInteractionDiagram && resultVm.ShowSlsInteractionDiagram && !resultVm.SeveralSlsSituation)
@@ -454,10 +455,12 @@ namespace Scage.Printing.Printers
 
                 resultVm.SelectedResultLine = resultVm.Results[iResult];
 
-                // Index 0 and index 1 are read without a check, so every result here is assumed to
-                // carry at least two ULS and two SLS situations.
-                resultVm.SelectedUlsSituation = resultVm.UlsSituationList[0];
-                resultVm.SelectedSlsSituation = resultVm.SlsSituationList[0];
+                // Index 0 and index 1 are read only from the situation lists that hold them; with a
+                // single situation, the second view model shows that one too.
+                if (resultVm.ShowUlsInteractionDiagram)
+                    resultVm.SelectedUlsSituation = resultVm.UlsSituationList[0];
+                if (resultVm.ShowSlsInteractionDiagram)
+                    resultVm.SelectedSlsSituation = resultVm.SlsSituationList[0];
                 resultVm.Refresh();
 
                 //On prend les seconds torseurs chacun de son côté
@@ -470,8 +473,10 @@ namespace Scage.Printing.Printers
                     break;
 
                 resultVm2.SelectedResultLine = resultVm2.Results[iResult];
-                resultVm2.SelectedUlsSituation = resultVm2.UlsSituationList[1];
-                resultVm2.SelectedSlsSituation = resultVm2.SlsSituationList[1];
+                if (resultVm2.SeveralUlsSituation)
+                    resultVm2.SelectedUlsSituation = resultVm2.UlsSituationList[1];
+                if (resultVm2.SeveralSlsSituation)
+                    resultVm2.SelectedSlsSituation = resultVm2.SlsSituationList[1];
                 resultVm2.Refresh();
 
                 //Title with diameter.

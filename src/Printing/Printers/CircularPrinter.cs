@@ -188,6 +188,7 @@ namespace Scage.Printing.Printers
             if (PrintCase.PhaseDesignGraph) flatNumbers += envelopeNumber;
             if (PrintCase.PhaseDesignTable) flatNumbers += envelopeNumber;
 
+            if (PrintCase.CageComposition) flatNumbers += 1;
             if (PrintCase.AvailableSectionsGraphs) flatNumbers += 1;
             if (PrintCase.CircularElevation) flatNumbers += 1;
             if (PrintCase.UlsResult) flatNumbers += 1;
@@ -242,12 +243,8 @@ namespace Scage.Printing.Printers
                     if (vm.ShowShearForcesY)
                         graphs.Add(new System.Tuple<bool, IGraphWithTableViewModel>(vm.ShowShearForcesY, vm.ShearForcesY));
 
-                    // With no visible graph there is nothing to lay out, and the method returns at
-                    // this point.
-                    if (graphs.Count == 0)
-                        return;
-
-                    DispatcherHelper.SafeInvoke(_dispatcher, () =>
+                    // With no visible graph there is nothing to lay out, and the SLS part follows.
+                    if (graphs.Count != 0) DispatcherHelper.SafeInvoke(_dispatcher, () =>
                     {
                         // Graphs are laid out three per section. For 5 graphs, i takes the values
                         // 0 and 3. The first section holds 3 graphs and the second holds 2.
@@ -338,10 +335,7 @@ namespace Scage.Printing.Printers
                     if (vm.ShowAxialForces)
                         graphs.Add(new System.Tuple<bool, IGraphWithTableViewModel>(vm.ShowAxialForces, vm.AxialForces));
 
-                    if (graphs.Count == 0)
-                        return;
-
-                    DispatcherHelper.SafeInvoke(_dispatcher, () =>
+                    if (graphs.Count != 0) DispatcherHelper.SafeInvoke(_dispatcher, () =>
                     {
                         for (int i = 0; i < graphs.Count; i += 3)
                         {

@@ -132,7 +132,7 @@ namespace Scage
             {
                 return;
             }
-            if (Path.GetExtension(filename) == ".scg")
+            if (Path.GetExtension(filename).ToLower() == ".scg")
             {
                 mainViewModel.OpenFileCommand.Execute(filename);
                 return;

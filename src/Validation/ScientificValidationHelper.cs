@@ -14,6 +14,7 @@ using SolnerexLibrary.Logging;
 using System.IO;
 using ScageBusinessLibrary.Cases;
 using ViewModels.ViewModel.Shared;
+using ViewModels.ViewModel.Project;
 using Automatic_Validation.Business;
 using AutomaticValidation.Entites;
 
@@ -82,10 +83,11 @@ namespace Scage.Validation
             {
                 FileInfo kernelAssembly = projectProcesses[0];
 
-                var hashAlgo = SHA256.Create();
+                using var hashAlgo = SHA256.Create();
+                using var kernelStream = kernelAssembly.OpenRead();
                 // Each byte becomes two hex digits, so a found file always yields a 64-character
                 // string.
-                var hash = hashAlgo.ComputeHash(kernelAssembly.OpenRead());
+                var hash = hashAlgo.ComputeHash(kernelStream);
 
                 StringBuilder sb = new StringBuilder();
                 foreach (var b in hash)
@@ -151,7 +153,15 @@ namespace Scage.Validation
                 {
                     Progress("Seal project : " + projectFileName);
                     _mainViewModel.OpenFileCommand.Execute(projectFileName);
-                    Recalculate();
+                    // Every case is recalculated, then the case the file opened on is current again.
+                    var caseManager = _mainViewModel.ProjectViewModel.CaseManagerViewModel;
+                    var openedCase = caseManager.SelectedItem;
+                    foreach (var caseViewModel in caseManager.Cases.OfType<CaseViewModel>().ToList())
+                    {
+                        caseManager.SelectedItem = caseViewModel;
+                        Recalculate();
+                    }
+                    caseManager.SelectedItem = openedCase;
                     _mainViewModel.CurrentFile.GetSerializerProxy().Serialize(projectFileName);
                 }
             }
@@ -170,10 +180,17 @@ namespace Scage.Validation
 
         private static void CheckCases()
         {
-            // Every reference case is compared against the current case of the open project, not
-            // against a matching recalculated case.
+            // Every reference case is compared against the case at the same place in the open
+            // copy, made the current case and recalculated first.
+            var caseManager = _mainViewModel.ProjectViewModel.CaseManagerViewModel;
             foreach (IScageCase scageCase in _currentProjectReference.ProjectCaseManager.Cases)
             {
+                var openCase = caseManager.Cases[_currentProjectReference.ProjectCaseManager.Cases.IndexOf(scageCase)];
+                if (openCase != caseManager.SelectedItem)
+                {
+                    caseManager.SelectedItem = openCase;
+                    Recalculate();
+                }
                 foreach (IContainsResultViewModel resultViewModel in _mainViewModel.ViewModels.Where(viewModel => viewModel is IContainsResultViewModel).Cast<IContainsResultViewModel>().ToList())
                 {
                     resultViewModel.ReloadResults()

@@ -1,11 +1,20 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Automatic_Validation.Business;
 using AutomaticValidation.Entites;
+using CommonServiceLocator;
+using CommunityToolkit.Mvvm.Messaging;
 using Providers.Files;
 using ScageBusinessLibrary;
+using ScageBusinessLibrary.Cases;
+using ScageBusinessLibrary.PreliminaryDesign;
 using ScageBusinessLibrary.Results;
+using ScageBusinessLibrary.Shared;
+using SolnerexLibrary.Logging;
+using ViewModels.Messages;
+using ViewModels.ViewModel;
 using Xunit;
 
 namespace Scage.Tests;
@@ -53,6 +62,53 @@ public class ValidationTests
         Assert.Equal("IScageProject.Cage.CageResults", ValidationFactory.CreateCase<IScageProject>(project, "a", stored, noResults).Differences.Single().Path);
         Assert.Equal("IScageProject.Cage.CageResults.PhaseResults[0].Levels.Count", ValidationFactory.CreateCase<IScageProject>(project, "b", stored, moreLevels).Differences.Single().Path);
     }
+
+    /// <summary>
+    /// J4 past the window, which only hands over its MainViewModel: every case of a project is
+    /// compared with that same case recalculated, not with the case the file opens on.
+    /// </summary>
+    [Fact]
+    public void EveryStoredCaseIsComparedWithTheSameCaseRecalculated()
+    {
+        IServiceLocator locator = new ServiceProviderLocator(AppServices.Build());
+        ServiceLocator.SetLocatorProvider(() => locator);
+        var main = locator.GetInstance<MainViewModel>();
+        var cases = new[] { PileCase("Case 1", 1000), PileCase("Case 2", 2500) };
+        var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".scg");
+        new ScageFile { ProjectCaseManager = { Cases = { cases[0], cases[1] }, CurrentCase = cases[1] } }.GetSerializerProxy().Serialize(path);
+        main.OpenFileCommand.Execute(path);
+        var caseManager = main.ProjectViewModel.CaseManagerViewModel;
+        foreach (var caseItem in caseManager.Cases.Take(2).Reverse())
+        {
+            caseManager.SelectedItem = caseItem;
+            locator.GetInstance<IMessenger>().Send(new LaunchCalculationMessage(CalculationType.Case));
+        }
+        main.CurrentFile!.GetSerializerProxy().Serialize(path);
+
+        var helper = typeof(AppServices).Assembly.GetType("Scage.Validation.ScientificValidationHelper")!;
+        var report = new ReportValidation();
+        foreach (var (name, value) in new (string, object)[] { ("_mainViewModel", main), ("_report", report), ("_logger", locator.GetInstance<ILoggerService>()) })
+            helper.GetField(name, BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, value);
+        helper.GetMethod("ValidateProjects", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, [new[] { path }]);
+
+        var project = Assert.Single(report.Projects);
+        Assert.Equal(new[] { "Case 1", "Case 2" }, project.Cases.Select(c => c.Name));
+        Assert.All(project.Cases, c => Assert.Empty(c.Differences));
+    }
+
+    private static ScageCase PileCase(string name, double n) => new()
+    {
+        Name = name,
+        ScageProject = new ScageProject
+        {
+            CaseType = EnumCaseType.CircularPreliminaryDesign,
+            CircularPreliminaryDesign = new CircularPreliminaryDesign
+            {
+                SearchParameters = { Diameters = { 0.8 }, BarDiameters = { 25 } },
+                Piles = { new PileTorsors { PileName = "P1", Torsors = { new Torsor { Situation = "Fundamental", LimitState = EnumSlsUls.Uls, N = n, M = 200 } } } }
+            }
+        }
+    };
 
     private static IScageProject Project(double mobilisation)
     {

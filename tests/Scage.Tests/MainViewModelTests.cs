@@ -33,13 +33,19 @@ public class MainViewModelTests
 
     public MainViewModelTests()
     {
+        _main = NewMainViewModel(_messenger);
+    }
+
+    /// <summary>The main view model as the program's services build it, on a messenger of the test's own.</summary>
+    internal static MainViewModel NewMainViewModel(IMessenger messenger)
+    {
         var licence = new EvaluationLicence();
         var provider = new ScageCalculationProvider();
-        _main = new MainViewModel(_messenger, provider, new FileLoggerService(Path.Combine(Path.GetTempPath(), "Scage.Tests.log")),
-            new ProjectViewModel(_messenger), new MaterialsViewModel(_messenger, licence), new PhasesEnvelopesViewModel(_messenger, licence),
-            new PhasesEnvelopesSteelDesignViewModel(_messenger, provider), new CircularSteelSectionsTabViewModel(_messenger, licence),
-            new PilePreliminaryDesignTabViewModel(_messenger, licence), new InteractionDiagramGeneratorPreliminaryDesignTabViewModel(_messenger, licence),
-            new ConcreteCalculatorViewModel(_messenger, licence, provider));
+        return new MainViewModel(messenger, provider, new FileLoggerService(Path.Combine(Path.GetTempPath(), "Scage.Tests.log")),
+            new ProjectViewModel(messenger), new MaterialsViewModel(messenger, licence), new PhasesEnvelopesViewModel(messenger, licence),
+            new PhasesEnvelopesSteelDesignViewModel(messenger, provider), new CircularSteelSectionsTabViewModel(messenger, licence),
+            new PilePreliminaryDesignTabViewModel(messenger, licence), new InteractionDiagramGeneratorPreliminaryDesignTabViewModel(messenger, licence),
+            new ConcreteCalculatorViewModel(messenger, licence, provider));
     }
 
     private IScageProject CurrentProject => _main.ProjectViewModel.CaseManagerViewModel.CurrentCase!.ScageProject;

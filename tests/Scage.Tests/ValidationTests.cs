@@ -6,6 +6,7 @@ using Automatic_Validation.Business;
 using AutomaticValidation.Entites;
 using CommonServiceLocator;
 using CommunityToolkit.Mvvm.Messaging;
+using Microsoft.Extensions.DependencyInjection;
 using Providers.Files;
 using ScageBusinessLibrary;
 using ScageBusinessLibrary.Cases;
@@ -65,14 +66,18 @@ public class ValidationTests
 
     /// <summary>
     /// J4 past the window, which only hands over its MainViewModel: every case of a project is
-    /// compared with that same case recalculated, not with the case the file opens on.
+    /// compared with that same case recalculated, not with the case the file opens on. The
+    /// messenger is the test's own, so that no other test's view models hear it.
     /// </summary>
     [Fact]
     public void EveryStoredCaseIsComparedWithTheSameCaseRecalculated()
     {
-        IServiceLocator locator = new ServiceProviderLocator(AppServices.Build());
+        var messenger = new WeakReferenceMessenger();
+        IServiceLocator locator = new ServiceProviderLocator(new ServiceCollection().AddSingleton<IMessenger>(messenger)
+            .AddSingleton<ILoggerService>(new FileLoggerService(Path.Combine(Path.GetTempPath(), "Scage.Tests.log")))
+            .AddTransient<IScageFile, ScageFile>().BuildServiceProvider());
         ServiceLocator.SetLocatorProvider(() => locator);
-        var main = locator.GetInstance<MainViewModel>();
+        var main = MainViewModelTests.NewMainViewModel(messenger);
         var cases = new[] { PileCase("Case 1", 1000), PileCase("Case 2", 2500) };
         var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".scg");
         new ScageFile { ProjectCaseManager = { Cases = { cases[0], cases[1] }, CurrentCase = cases[1] } }.GetSerializerProxy().Serialize(path);
@@ -85,7 +90,7 @@ public class ValidationTests
         }
         main.CurrentFile!.GetSerializerProxy().Serialize(path);
 
-        var helper = typeof(AppServices).Assembly.GetType("Scage.Validation.ScientificValidationHelper")!;
+        var helper = typeof(ServiceProviderLocator).Assembly.GetType("Scage.Validation.ScientificValidationHelper")!;
         var report = new ReportValidation();
         foreach (var (name, value) in new (string, object)[] { ("_mainViewModel", main), ("_report", report), ("_logger", locator.GetInstance<ILoggerService>()) })
             helper.GetField(name, BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, value);

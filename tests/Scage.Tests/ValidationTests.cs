@@ -86,7 +86,7 @@ public class ValidationTests
         foreach (var caseItem in caseManager.Cases.Take(2).Reverse())
         {
             caseManager.SelectedItem = caseItem;
-            locator.GetInstance<IMessenger>().Send(new LaunchCalculationMessage(CalculationType.Case));
+            messenger.Send(new LaunchCalculationMessage(CalculationType.Case));
         }
         main.CurrentFile!.GetSerializerProxy().Serialize(path);
 

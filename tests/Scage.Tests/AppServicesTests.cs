@@ -18,7 +18,7 @@ namespace Scage.Tests;
 
 public class AppServicesTests
 {
-    /// <summary>J1 without the window: the locator the App sets gives the main window its view model, and the printers theirs.</summary>
+    /// <summary>Start-up without the window: the locator the App sets gives the main window its view model, and the printers theirs.</summary>
     [Fact]
     public void LocatorGivesEveryServiceTheProgramAsksFor()
     {

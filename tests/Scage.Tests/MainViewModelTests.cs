@@ -199,7 +199,7 @@ public class MainViewModelTests
     private static System.Collections.Generic.IReadOnlyList<GraphCurve> Curves(IGraphWithTableViewModel graph) =>
         ((GraphWithTableViewModel)graph).Curves;
 
-    /// <summary>J3 as App.xaml.cs runs it up to the phase import: the new project gets its default cage.</summary>
+    /// <summary>The effort import as App.xaml.cs runs it, up to the phase import: the new project gets its default cage.</summary>
     private void ImportEfforts()
     {
         var efforts = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".K5P");

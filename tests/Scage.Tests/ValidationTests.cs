@@ -65,7 +65,7 @@ public class ValidationTests
     }
 
     /// <summary>
-    /// J4 past the window, which only hands over its MainViewModel: every case of a project is
+    /// Validation past the window, which only hands over its MainViewModel: every case of a project is
     /// compared with that same case recalculated, not with the case the file opens on. The
     /// messenger is the test's own, so that no other test's view models hear it.
     /// </summary>

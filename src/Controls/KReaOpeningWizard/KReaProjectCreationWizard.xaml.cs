@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using CommunityToolkit.Mvvm.Messaging;
-using SolnerexLibrary.ViewModels;
 using ViewModels.Messages;
 using ViewModels.ViewModel;
 
@@ -54,8 +53,8 @@ namespace Scage.Controls.KReaOpeningWizard {
         }
 
         /// <summary>
-        /// Does nothing unless the DataContext is an IMainViewModel. Each view model that is not
-        /// IViewModelBased is skipped.
+        /// Does nothing unless the DataContext is an IMainViewModel. A case or phase list that is
+        /// not there yet is skipped.
         /// </summary>
         private void Refresh()
         {
@@ -64,8 +63,8 @@ namespace Scage.Controls.KReaOpeningWizard {
                 IMainViewModel viewmodel = DataContext as IMainViewModel;
                 if (viewmodel is not null)
                 {
-                    (viewmodel.ProjectViewModel.CaseManagerViewModel.CurrentCase as IViewModelBased)?.Refresh();
-                    (viewmodel.PhasesEnvelopesViewModel.PhasesViewModel as IViewModelBased)?.Refresh();
+                    viewmodel.ProjectViewModel.CaseManagerViewModel.CurrentCase?.Refresh();
+                    viewmodel.PhasesEnvelopesViewModel.PhasesViewModel?.Refresh();
                 }
             }            
         }

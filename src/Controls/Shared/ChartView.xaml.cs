@@ -75,7 +75,7 @@ public partial class ChartView : UserControl, INotifyPropertyChanged
         set { SetValue(CopyValuesToClipboardCommandProperty, value); }
     }
 
-    public bool ShowCopyToClipboard => CopyValuesToClipboardCommand! != null;
+    public bool ShowCopyToClipboard => CopyValuesToClipboardCommand != null;
 
     private static void OnCopyValuesToClipboardCommandChange(DependencyObject depObj, DependencyPropertyChangedEventArgs e)
     {

@@ -40,14 +40,14 @@ public class PickerChartView : PhaseChartView
                     plotView.ActualController.UnbindMouseDown(OxyMouseButton.Left);
                     plotView.ActualController.BindMouseDown(OxyMouseButton.Left,
                         new DelegatePlotCommand<OxyMouseDownEventArgs>(
-                            (view, _, arg3) =>
+                            (view, _, args) =>
                             {
                                 var rgba = OxyColor.FromArgb(Colors.Red.A, Colors.Red.R, Colors.Red.G, Colors.Red.B);
-                                if (arg3.HitTestResult?.Item is DataPoint point)
+                                if (args.HitTestResult?.Item is DataPoint point)
                                 {
                                     // Only clicks that hit a line series are reported; other hit
                                     // elements are ignored.
-                                    if (arg3.HitTestResult.Element is not LineSeries serie)
+                                    if (args.HitTestResult.Element is not LineSeries clickedSeries)
                                         return;
 
                                     // Counts the line series before the clicked one, skipping red
@@ -58,8 +58,8 @@ public class PickerChartView : PhaseChartView
                                         if (item is not LineSeries series) continue;
                                         // A series is matched by its item count together with its
                                         // element hash.
-                                        if (Count(series.ItemsSource) == Count(serie.ItemsSource) &&
-                                            series.GetElementHashCode() == serie.GetElementHashCode())
+                                        if (Count(series.ItemsSource) == Count(clickedSeries.ItemsSource) &&
+                                            series.GetElementHashCode() == clickedSeries.GetElementHashCode())
                                         {
                                             break;
                                         }
@@ -88,7 +88,7 @@ public class PickerChartView : PhaseChartView
 
                                     // Converts the click position to data coordinates using the
                                     // bottom and left axes.
-                                    var pointClick = Axis.InverseTransform(arg3.Position, xAxis, yAxis);
+                                    var pointClick = Axis.InverseTransform(args.Position, xAxis, yAxis);
                                     MouseLeftButtonDownCommand?.Invoke(new Point(pointClick.X, pointClick.Y), point,
                                         index);
                                 }
@@ -105,8 +105,7 @@ public class PickerChartView : PhaseChartView
     {
         Unloaded -= OnUnloaded;
         _observeChart?.Dispose();
-        var v = Chart.CurrentPlotViewSubject.Value;
-        v?.ActualController.UnbindMouseDown(OxyMouseButton.Left);
+        Chart.CurrentPlotViewSubject.Value?.ActualController.UnbindMouseDown(OxyMouseButton.Left);
         Chart.CurrentPlotViewSubject.Value?.InvalidatePlot();
     }
 
@@ -118,8 +117,8 @@ public class PickerChartView : PhaseChartView
     {
         if (enumerable == null) return 0;
 
-        if (enumerable is ICollection collectionObj)
-            return collectionObj.Count;
+        if (enumerable is ICollection collection)
+            return collection.Count;
 
         var count = 0;
         var enumerator = enumerable.GetEnumerator();

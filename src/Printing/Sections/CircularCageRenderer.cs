@@ -20,25 +20,25 @@ internal static class CircularCageRenderer
     {
         // Columns and DataLines start as empty lists because the Add calls below need them to
         // exist.
-        var DataTable = new DataTable()
+        var dataTable = new DataTable()
         {
             Columns = new(),
             DataLines = new(),
         };
-        DataTable.Columns.Add(Renderer.GetTitle("Element", "", 40.0));
+        dataTable.Columns.Add(Renderer.GetTitle("Element", "", 40.0));
         // nameof keeps these headers in step with the property names if the properties are
         // renamed.
-        DataTable.Columns.Add(Renderer.GetTitle(nameof(ICircularCageElementEditorViewModel.Ztop), parent.LengthUnit, 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle(nameof(ICircularCageElementEditorViewModel.Zbottom), parent.LengthUnit, 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle(nameof(ICircularCageElementEditorViewModel.Height), parent.LengthUnit, 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle("Mass", parent.MassUnit, 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle(nameof(ICircularCageElementEditorViewModel.Ztop), parent.LengthUnit, 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle(nameof(ICircularCageElementEditorViewModel.Zbottom), parent.LengthUnit, 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle(nameof(ICircularCageElementEditorViewModel.Height), parent.LengthUnit, 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle("Mass", parent.MassUnit, 80.0));
 
         foreach (ICircularCageElementEditorViewModel? element in parent.CageElementItems)
         {
-            DataTable.DataLines.Add(GetCagePropertiesTableLine(element, projectInfos));
+            dataTable.DataLines.Add(GetCagePropertiesTableLine(element, projectInfos));
         }
 
-        return DataTable;
+        return dataTable;
     }
 
     /// <summary>
@@ -49,22 +49,22 @@ internal static class CircularCageRenderer
         ICircularLongitudinalBarViewModel parent,
         IProjectInfos projectInfos)
     {
-        var DataTable = new DataTable()
+        var dataTable = new DataTable()
         {
             Columns = new(),
             DataLines = new(),
         };
-        DataTable.Columns.Add(Renderer.GetTitle(nameof(IPositionedBarTypeViewModel.Number), "", 40.0));
-        DataTable.Columns.Add(Renderer.GetTitle("d_edge", parent.CentimeterLengthUnit, 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle(nameof(IPositionedBarTypeViewModel.Alpha), "°", 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle("Bar", "", 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle(nameof(IPositionedBarTypeViewModel.Number), "", 40.0));
+        dataTable.Columns.Add(Renderer.GetTitle("d_edge", parent.CentimeterLengthUnit, 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle(nameof(IPositionedBarTypeViewModel.Alpha), "°", 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle("Bar", "", 80.0));
 
         foreach (IPositionedBarTypeViewModel? element in parent.BarItems)
         {
-            DataTable.DataLines.Add(GetLongitudinalBarTableLine(element, projectInfos));
+            dataTable.DataLines.Add(GetLongitudinalBarTableLine(element, projectInfos));
         }
 
-        return DataTable;
+        return dataTable;
     }
 
     /// <summary>
@@ -75,49 +75,49 @@ internal static class CircularCageRenderer
         ICircularCageElementEditorViewModel parent,
         IProjectInfos projectInfos)
     {
-        var DataTable = new DataTable()
+        var dataTable = new DataTable()
         {
             Columns = new(),
             DataLines = new(),
         };
-        DataTable.Columns.Add(Renderer.GetTitle(nameof(ICircularTransversalZoneViewModel.Ztop), parent.LengthUnit, 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle(nameof(ICircularTransversalZoneViewModel.Spacing), parent.LengthUnit, 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle("NumberOfCircles", "", 120.0));
-        DataTable.Columns.Add(Renderer.GetTitle("Bar", "", 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle("NumberOfLevels", "", 120.0));
+        dataTable.Columns.Add(Renderer.GetTitle(nameof(ICircularTransversalZoneViewModel.Ztop), parent.LengthUnit, 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle(nameof(ICircularTransversalZoneViewModel.Spacing), parent.LengthUnit, 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle("NumberOfCircles", "", 120.0));
+        dataTable.Columns.Add(Renderer.GetTitle("Bar", "", 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle("NumberOfLevels", "", 120.0));
 
         foreach (ICircularTransversalZoneViewModel? transversalBar in parent.TransversalZones)
         {
-            DataTable.DataLines.Add(GetTransversalBarTableLine(transversalBar, projectInfos));
+            dataTable.DataLines.Add(GetTransversalBarTableLine(transversalBar, projectInfos));
         }
 
-        return DataTable;
+        return dataTable;
     }
 
     private static IRow GetTransversalBarTableLine(
         ICircularTransversalZoneViewModel element,
         IProjectInfos projectInfos)
     {
-        var Row = new Row();
-        Row.Cells = [];
-        Row.Cells.Add(
+        var row = new Row();
+        row.Cells = [];
+        row.Cells.Add(
             Renderer.GetFormattedCell(
                 element.Ztop.Value,
                 projectInfos));
-        Row.Cells.Add(
+        row.Cells.Add(
             Renderer.GetFormattedCell(
                 element.Spacing.Value,
                 projectInfos));
-        Row.Cells.Add(
+        row.Cells.Add(
             Renderer.GetFormattedCell(
                 element.SelectedNumberOfBars));
-        Row.Cells.Add(
+        row.Cells.Add(
             Renderer.GetFormattedCell(
                 element.BarType));
-        Row.Cells.Add(
+        row.Cells.Add(
             Renderer.GetFormattedCell(
                 element.LevelsCountText));
-        return Row;
+        return row;
     }
 
     /// <summary>
@@ -128,50 +128,50 @@ internal static class CircularCageRenderer
        ICircularCageElementEditorViewModel element,
        IProjectInfos projectInfos)
     {
-        var Row = new Row();
-        Row.Cells = [];
-        Row.Cells.Add(
+        var row = new Row();
+        row.Cells = [];
+        row.Cells.Add(
             Renderer.GetFormattedCell(
                 element.Number));
-        Row.Cells.Add(
+        row.Cells.Add(
             Renderer.GetFormattedCell(
                 element.Ztop.Value,
                 projectInfos));
-        Row.Cells.Add(
+        row.Cells.Add(
             Renderer.GetFormattedCell(
                 element.Zbottom.Value,
                 projectInfos));
-        Row.Cells.Add(
+        row.Cells.Add(
             Renderer.GetFormattedCell(
                 element.Height,
                 projectInfos));
-        Row.Cells.Add(
+        row.Cells.Add(
             Renderer.GetFormattedCell(
                 element.TotalMass,
                 projectInfos));
-        return Row;
+        return row;
     }
 
     private static IRow GetLongitudinalBarTableLine(
         IPositionedBarTypeViewModel element,
         IProjectInfos projectInfos)
     {
-        var Row = new Row();
-        Row.Cells = new();
-        Row.Cells.Add(
+        var row = new Row();
+        row.Cells = new();
+        row.Cells.Add(
             Renderer.GetFormattedCell(
                 element.Number));
         // Only the edge distance gets an explicit formatter, which applies the Digits1 format
         // instead of the default.
-        Row.Cells.Add(
+        row.Cells.Add(
             Renderer.GetFormattedCell(
               element.EdgeDistance.Value,
               projectInfos,
               x => Providers.DataFormater.DataFormatter.Formater(x, Providers.DataFormater.EnumDataFormat.Digits1)));
-        Row.Cells.Add(Renderer.GetFormattedCell(element.Alpha.Value));
-        Row.Cells.Add(
+        row.Cells.Add(Renderer.GetFormattedCell(element.Alpha.Value));
+        row.Cells.Add(
             Renderer.GetFormattedCell(
                 element.BarType));
-        return Row;
+        return row;
     }
 }

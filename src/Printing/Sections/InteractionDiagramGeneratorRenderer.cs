@@ -11,11 +11,11 @@ internal static class InteractionDiagramGeneratorRenderer
     /// <summary>One row per torsor of the given limit state.</summary>
     public static IDataTable GetResultTorsorTabledata(IInteractionDiagramGeneratorPreliminaryDesignResultViewModel vm, EnumSlsUls slsUls, IProjectInfos projectInfos)
     {
-        var DataTable = PilePreliminaryDesignRenderer.GetTorsorTable(projectInfos, withPile: false);
+        var dataTable = PilePreliminaryDesignRenderer.GetTorsorTable(projectInfos, withPile: false);
         foreach (var torsor in vm.GetTorsors(slsUls))
         {
-            DataTable.DataLines.Add(PilePreliminaryDesignRenderer.GetTorsorLine(null, torsor, projectInfos));
+            dataTable.DataLines.Add(PilePreliminaryDesignRenderer.GetTorsorLine(null, torsor, projectInfos));
         }
-        return DataTable;
+        return dataTable;
     }
 }

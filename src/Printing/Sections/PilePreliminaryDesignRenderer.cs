@@ -17,74 +17,74 @@ internal static class PilePreliminaryDesignRenderer
     /// <summary>One row per torsor of each pile, in pile order.</summary>
     public static IDataTable GetTorsorListTableData(IPilePreliminaryDesignTabViewModel vm, IProjectInfos projectInfos)
     {
-        var DataTable = GetTorsorTable(projectInfos, withPile: true);
+        var dataTable = GetTorsorTable(projectInfos, withPile: true);
         foreach (var pile in vm.Piles)
         {
             foreach (var torsor in pile.Torsors)
             {
-                DataTable.DataLines.Add(GetTorsorLine(pile.PileName, torsor, projectInfos));
+                dataTable.DataLines.Add(GetTorsorLine(pile.PileName, torsor, projectInfos));
             }
         }
-        return DataTable;
+        return dataTable;
     }
 
     /// <summary>One row per pile: the section chosen for it and its work ratio.</summary>
     public static IDataTable GetTableSynthesisTableData(IPilePreliminaryDesignResultViewModel results, IProjectInfos projectInfos)
     {
-        var DataTable = new DataTable()
+        var dataTable = new DataTable()
         {
             Columns = new(),
             DataLines = new(),
         };
-        DataTable.Columns.Add(Renderer.GetTitle("Pile", "", 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle("Diameter", UnitLabels.Length(projectInfos.UnitSystem), 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle("BarCount", "", 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle("Bar", "", 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle("SteelRatio", "%", 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle("WorkRatio", "", 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle("Pile", "", 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle("Diameter", UnitLabels.Length(projectInfos.UnitSystem), 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle("BarCount", "", 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle("Bar", "", 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle("SteelRatio", "%", 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle("WorkRatio", "", 80.0));
 
         foreach (var line in results.SynthesisTable ?? [])
         {
-            var Row = new Row();
-            Row.Cells = [];
-            Row.Cells.Add(Renderer.GetFormattedCell(line.PileName));
-            Row.Cells.Add(Renderer.GetFormattedCell(line.Diameter, projectInfos));
-            Row.Cells.Add(Renderer.GetFormattedCell(line.BarCount));
-            Row.Cells.Add(Renderer.GetFormattedCell(PositionedBarTypeViewModel.Name(line.BarDiameter.Millimeters)));
-            Row.Cells.Add(Renderer.GetFormattedCell(line.SteelRatio.ToString("F2", CultureInfo.CurrentCulture)));
-            Row.Cells.Add(Renderer.GetFormattedCell(line.WorkRatio.ToString("F2", CultureInfo.CurrentCulture)));
-            DataTable.DataLines.Add(Row);
+            var row = new Row();
+            row.Cells = [];
+            row.Cells.Add(Renderer.GetFormattedCell(line.PileName));
+            row.Cells.Add(Renderer.GetFormattedCell(line.Diameter, projectInfos));
+            row.Cells.Add(Renderer.GetFormattedCell(line.BarCount));
+            row.Cells.Add(Renderer.GetFormattedCell(PositionedBarTypeViewModel.Name(line.BarDiameter.Millimeters)));
+            row.Cells.Add(Renderer.GetFormattedCell(line.SteelRatio.ToString("F2", CultureInfo.CurrentCulture)));
+            row.Cells.Add(Renderer.GetFormattedCell(line.WorkRatio.ToString("F2", CultureInfo.CurrentCulture)));
+            dataTable.DataLines.Add(row);
         }
-        return DataTable;
+        return dataTable;
     }
 
     /// <summary>The columns of a torsor table: the pile when asked, the situation, N, M and V.</summary>
     internal static DataTable GetTorsorTable(IProjectInfos projectInfos, bool withPile)
     {
-        var DataTable = new DataTable()
+        var dataTable = new DataTable()
         {
             Columns = new(),
             DataLines = new(),
         };
         if (withPile)
-            DataTable.Columns.Add(Renderer.GetTitle("Pile", "", 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle("Situation", "", 120.0));
-        DataTable.Columns.Add(Renderer.GetTitle("N", UnitLabels.Force(projectInfos.UnitSystem), 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle("M", UnitLabels.Torque(projectInfos.UnitSystem), 80.0));
-        DataTable.Columns.Add(Renderer.GetTitle("V", UnitLabels.Force(projectInfos.UnitSystem), 80.0));
-        return DataTable;
+            dataTable.Columns.Add(Renderer.GetTitle("Pile", "", 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle("Situation", "", 120.0));
+        dataTable.Columns.Add(Renderer.GetTitle("N", UnitLabels.Force(projectInfos.UnitSystem), 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle("M", UnitLabels.Torque(projectInfos.UnitSystem), 80.0));
+        dataTable.Columns.Add(Renderer.GetTitle("V", UnitLabels.Force(projectInfos.UnitSystem), 80.0));
+        return dataTable;
     }
 
     internal static IRow GetTorsorLine(string? pileName, TorsorViewModel torsor, IProjectInfos projectInfos)
     {
-        var Row = new Row();
-        Row.Cells = [];
+        var row = new Row();
+        row.Cells = [];
         if (pileName != null)
-            Row.Cells.Add(Renderer.GetFormattedCell(pileName));
-        Row.Cells.Add(Renderer.GetFormattedCell(torsor.Situation + " (" + torsor.LimitState + ")"));
-        Row.Cells.Add(Renderer.GetFormattedCell(torsor.N, projectInfos));
-        Row.Cells.Add(Renderer.GetFormattedCell(torsor.M, projectInfos));
-        Row.Cells.Add(Renderer.GetFormattedCell(torsor.V, projectInfos));
-        return Row;
+            row.Cells.Add(Renderer.GetFormattedCell(pileName));
+        row.Cells.Add(Renderer.GetFormattedCell(torsor.Situation + " (" + torsor.LimitState + ")"));
+        row.Cells.Add(Renderer.GetFormattedCell(torsor.N, projectInfos));
+        row.Cells.Add(Renderer.GetFormattedCell(torsor.M, projectInfos));
+        row.Cells.Add(Renderer.GetFormattedCell(torsor.V, projectInfos));
+        return row;
     }
 }

@@ -75,8 +75,6 @@ namespace Scage.Validation
         /// </summary>
         private static string HashKernel()
         {
-            string kernelAssemblyHash = string.Empty;
-
             FileInfo fileInfoAutomaticValidation = new FileInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
             FileInfo[] projectProcesses = fileInfoAutomaticValidation.Directory.GetFiles(Providers.Calculation.ScageCalculationProvider.ProcessName);
             if (projectProcesses.Length > 0)
@@ -96,7 +94,7 @@ namespace Scage.Validation
                 return sb.ToString();
             }
 
-            return kernelAssemblyHash;
+            return string.Empty;
         }
 
         private static void ValidateProjects(string[] projectsFilePath)
@@ -219,11 +217,11 @@ namespace Scage.Validation
             DirectoryInfo reportFolder = Directory.CreateDirectory(reportValidation.PathToValidate + @"\reports");
             if (reportFolder.Exists)
             {
-                string invalidFileName = reportFolder.FullName + @"\report_" + reportValidation.StartDate.ToString("yyyyMMddHHmmss") + ".xml";
+                string reportFileName = reportFolder.FullName + @"\report_" + reportValidation.StartDate.ToString("yyyyMMddHHmmss") + ".xml";
                 // The empty text file and the XML report share the same start-time stamp, so a
                 // second run within the same second overwrites both.
                 File.CreateText(reportFolder.FullName + @"\report_" + reportValidation.StartDate.ToString("yyyyMMddHHmmss") + ".txt").Close();
-                reportValidation.GetSerializerProxy().Serialize(invalidFileName);
+                reportValidation.GetSerializerProxy().Serialize(reportFileName);
             }                        
         }
 

@@ -514,7 +514,7 @@ namespace Scage.Printing.Printers
 
         private void PrintCageElevation(IScageFile currentFile, ICircularSteelSectionsTabViewModel steelSectionsVm, int itemsToPrint, ref int printedItems)
         {
-            PrintSectionVm tmpVM = new PrintSectionVm()
+            PrintSectionVm elevationVm = new PrintSectionVm()
             {
                 DrawingService = steelSectionsVm.ElevationDrawingService,
                 Title = LocalizationProvider.Get("ElevationView") + " : "
@@ -523,7 +523,7 @@ namespace Scage.Printing.Printers
             DispatcherHelper.SafeInvoke(_dispatcher, () =>
             {
                 // Renders the elevation drawing into a 640 by 850 area.
-                PrintUtils.RenderInteractiveDrawing(tmpVM, _flowToPrint, 640, 850);
+                PrintUtils.RenderInteractiveDrawing(elevationVm, _flowToPrint, 640, 850);
             });
 
             printedItems++;
